@@ -1,0 +1,32 @@
+using UnityEngine;
+
+public class City_district : MonoBehaviour {
+
+	
+	public GameObject[] 	district;
+
+	
+	
+	/// <summary>
+	/// Keeps only districts within 100 units active. The activeSelf checks skip needless SetActive
+	/// calls.
+	/// </summary>
+	void Update() {
+		for (int i = 0; i < district.Length; i++) {
+			Vector3 transform = district[i].transform.position - this.transform.position;
+			float dist = transform.magnitude;
+			if (dist < 100) {
+				if (!district[i].activeSelf)
+				{
+					district[i].SetActive(true);
+				}
+			}
+			else {
+				if (district[i].activeSelf)
+				{
+					district[i].SetActive(false);
+				}
+			}
+		}
+	}
+}

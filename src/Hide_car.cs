@@ -1,0 +1,26 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Turns on only the cars within 100 units of this object and turns the rest off.
+/// </summary>
+public class Hide_car : MonoBehaviour
+{
+  public GameObject[] car;
+
+  private void Update()
+  {
+    for (int index = 0; index < this.car.Length; ++index)
+    {
+      Vector3 vector3 = this.car[index].transform.position - this.transform.position;
+      // Uses the full 3D distance, so height counts too.
+      if ((double) vector3.magnitude < 100.0)
+      {
+        if (!this.car[index].activeSelf)
+          this.car[index].SetActive(true);
+      }
+      else if (this.car[index].activeSelf)
+        this.car[index].SetActive(false);
+    }
+  }
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class MaterialChanger : MonoBehaviour
+{
+  public SkinnedMeshRenderer meshObj;
+
+  public void ChandeMaterial(Material mat)
+  {
+    // Setting .material gives this renderer its own material instance instead of the shared one.
+    this.meshObj.material = mat;
+  }
+}
