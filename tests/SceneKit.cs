@@ -1,0 +1,65 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Builds scenes as they stand in Unity: every root is made inactive, fields are set, then Open
+/// activates the roots in order so Awake and OnEnable see a finished scene.
+/// </summary>
+public abstract class SceneKit
+{
+    readonly List<GameObject> roots = new List<GameObject>();
+
+    protected SceneKit()
+    {
+        Host.Reset();
+        UI.button = null;
+        UI.butt = 0;
+        UI.Click = 0;
+    }
+
+    protected GameObject Go(string name, Component parent = null, string tag = "Untagged")
+    {
+        var g = new GameObject(name) { tag = tag };
+        if (parent != null) g.transform.parent = parent.transform;
+        else { g.SetActive(false); roots.Add(g); }
+        return g;
+    }
+
+    protected T Make<T>(string name, Component parent = null, string tag = "Untagged") where T : Component =>
+        Go(name, parent, tag).AddComponent<T>();
+
+    protected Text Txt(string name = "text", Component parent = null) => Make<Text>(name, parent);
+
+    protected T[] Many<T>(int n, System.Func<int, T> make)
+    {
+        var a = new T[n];
+        for (int i = 0; i < n; i++) a[i] = make(i);
+        return a;
+    }
+
+    protected SphereCollider Sphere(GameObject g, float radius, bool trigger = false)
+    {
+        var c = g.AddComponent<SphereCollider>();
+        c.radius = radius;
+        c.isTrigger = trigger;
+        return c;
+    }
+
+    /// <summary>Activates the roots made since the last call, in the order they were made.</summary>
+    protected void Open()
+    {
+        foreach (GameObject g in roots.ToArray()) g.SetActive(true);
+        roots.Clear();
+    }
+
+    protected GameObject Prefab(GameObject g, string path = null) => Host.MakeAsset(Detach(g), path);
+
+    GameObject Detach(GameObject g)
+    {
+        roots.Remove(g);
+        return g;
+    }
+}
