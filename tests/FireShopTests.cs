@@ -11,8 +11,7 @@ public class FireShopTests : SceneKit
         shop.sliders = Many(3, i => Make<Slider>("slider" + i, shop));
         shop.spentT = Many(3, i => Txt("cost" + i, shop));
         shop.score = Txt("score", shop);
-        shop.Loading = Go("Loading", shop);
-        shop.Loading.SetActive(false);
+        shop.Loading = Hidden("Loading", shop);
         shop.spent = 100;
         Open();
         Host.Frame();

@@ -28,6 +28,15 @@ public abstract class SceneKit
         return g;
     }
 
+    /// <summary>An object the scene holds inactive.</summary>
+    protected GameObject Hidden(string name, Component parent = null, string tag = "Untagged")
+    {
+        GameObject g = Go(name, parent, tag);
+        g.SetActive(false);
+        roots.Remove(g);
+        return g;
+    }
+
     protected T Make<T>(string name, Component parent = null, string tag = "Untagged") where T : Component =>
         Go(name, parent, tag).AddComponent<T>();
 
