@@ -16,7 +16,7 @@ public class firebar : MonoBehaviour
 
 	public GameObject missiontext;
 	// Use this for initialization
-	void Start ()
+	void OnEnable ()
 	{
 		cc = GameObject.FindObjectOfType<Control>();
 		// Start health scales with lvlcount: 1800^0.4 ≈ 20, so level 2 gives about 40 to 45.

@@ -57,10 +57,10 @@ public abstract class SceneKit
         return c;
     }
 
-    /// <summary>Activates the roots made since the last call, in the order they were made.</summary>
+    /// <summary>Activates the roots made since the last call together, as a scene load does.</summary>
     protected void Open()
     {
-        foreach (GameObject g in roots.ToArray()) g.SetActive(true);
+        Host.Activate(roots);
         roots.Clear();
     }
 

@@ -58,9 +58,10 @@ namespace UnityEngine
         }
 
         /// <summary>Runs a change to activeSelf or the parent, then the messages it causes.</summary>
-        internal static void ChangeActivation(GameObject go, Action change)
+        internal static void ChangeActivation(GameObject go, Action change) => ChangeActivation(new[] { go }, change);
+        internal static void ChangeActivation(IEnumerable<GameObject> roots, Action change)
         {
-            var before = go.transform.Subtree().Select(t => (t.gameObject, t.gameObject.activeInHierarchy)).ToList();
+            var before = roots.SelectMany(r => r.transform.Subtree()).Select(t => (t.gameObject, t.gameObject.activeInHierarchy)).ToList();
             change();
             foreach (var (g, was) in before)
             {

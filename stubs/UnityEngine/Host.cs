@@ -64,6 +64,13 @@ namespace UnityEngine
             return go;
         }
 
+        /// <summary>Activates the objects together, as a scene load does, then runs Awake and OnEnable.</summary>
+        public static void Activate(IEnumerable<GameObject> roots)
+        {
+            var all = roots.ToArray();
+            Engine.ChangeActivation(all, () => { foreach (GameObject g in all) g.activeFlag = true; });
+        }
+
         public static void Frame(float dt = 1f / 60f) => Engine.Frame(dt);
 
         public static void Run(float seconds, float dt = 1f / 60f)
