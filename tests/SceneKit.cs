@@ -64,6 +64,22 @@ public abstract class SceneKit
         roots.Clear();
     }
 
+    /// <summary>Where a world point shows on screen through a default camera at the origin looking along +z.</summary>
+    protected static Vector3 OnScreen(Vector3 p)
+    {
+        float tan = Mathf.Sin(30 * Mathf.Deg2Rad) / Mathf.Cos(30 * Mathf.Deg2Rad);
+        return new Vector3((p.x / p.z / (tan * Screen.width / Screen.height) + 1) * Screen.width / 2, (p.y / p.z / tan + 1) * Screen.height / 2);
+    }
+
+    /// <summary>Mouse down for one frame, then up for one.</summary>
+    protected static void Click(Vector3 screen)
+    {
+        Host.Mouse(screen, true);
+        Host.Frame();
+        Host.Mouse(screen, false);
+        Host.Frame();
+    }
+
     protected GameObject Prefab(GameObject g, string path = null) => Host.MakeAsset(Detach(g), path);
 
     GameObject Detach(GameObject g)

@@ -21,14 +21,6 @@ public class TitleScreenTests : SceneKit
         Open();
     }
 
-    void Click(Vector3 at)
-    {
-        Host.Mouse(at, true);
-        Host.Frame();
-        Host.Mouse(at, false);
-        Host.Frame();
-    }
-
     [Fact]
     public void ClickOnPlayShowsLoadingPlaysTheSoundAndLoadsScreen3()
     {
