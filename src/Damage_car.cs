@@ -59,7 +59,7 @@ public class Damage_car : MonoBehaviour
 
                     control.end_menu.SetActive(true);
 
-                    FindObjectOfType<GameController>().Replay();
+                    FindObjectOfType<GameController>()?.Replay();
 
                 }
                    
