@@ -66,6 +66,20 @@ public class GameController : MonoBehaviour
         LoadMission();
     }
 
+    private void Update()
+    {
+        // Around the player, a wave bot is tried every botAddDelay seconds.
+        if (MakeBotArroundPlayer)
+        {
+            _t -= Time.deltaTime;
+            if (_t <= 0)
+            {
+                _t = botAddDelay;
+                MakeBotinWave();
+            }
+        }
+    }
+
     private IEnumerator Mission()
     {
         yield return (object) new WaitForSeconds(3f);

@@ -312,7 +312,7 @@ public class PlayerController : MonoBehaviour {
 		
 		// Only finishing the furthest unlocked level unlocks the next one, so replaying an earlier
 		// level changes nothing.
-		if(levelCurrent>levelEnded)
+		if(levelCurrent>=levelEnded)
 		{
 			PlayerPrefs.SetInt("LevelEnded"+currentLocation,levelEnded+1);
 		}

@@ -53,7 +53,7 @@ public class Weapon : MonoBehaviour
 	
 	public Transform target;
 	
-	aim sanar;
+	public aim sanar;
 
 	// Use this for initialization
 	void Start ()
@@ -293,7 +293,7 @@ public class Weapon : MonoBehaviour
 			{
 
 				// The player's shot aims at the enemy in the aim trigger closest to the aim
-				// object, and fires straight ahead otherwise. sanar is never assigned here.
+				// object, and fires straight ahead otherwise. sanar is that trigger, set in the scene.
 				if (sanar.enemy.Count > 0)
 
 				{

@@ -20,16 +20,16 @@ public abstract class SceneKit
         UI.Click = 0;
     }
 
-    protected GameObject Go(string name, Component parent = null, string tag = "Untagged")
+    protected GameObject Go(string name, Object parent = null, string tag = "Untagged")
     {
         var g = new GameObject(name) { tag = tag };
-        if (parent != null) g.transform.parent = parent.transform;
+        if (parent != null) g.transform.parent = parent is GameObject pg ? pg.transform : ((Component)parent).transform;
         else { g.SetActive(false); roots.Add(g); }
         return g;
     }
 
     /// <summary>An object the scene holds inactive.</summary>
-    protected GameObject Hidden(string name, Component parent = null, string tag = "Untagged")
+    protected GameObject Hidden(string name, Object parent = null, string tag = "Untagged")
     {
         GameObject g = Go(name, parent, tag);
         g.SetActive(false);
@@ -37,10 +37,10 @@ public abstract class SceneKit
         return g;
     }
 
-    protected T Make<T>(string name, Component parent = null, string tag = "Untagged") where T : Component =>
+    protected T Make<T>(string name, Object parent = null, string tag = "Untagged") where T : Component =>
         Go(name, parent, tag).AddComponent<T>();
 
-    protected Text Txt(string name = "text", Component parent = null) => Make<Text>(name, parent);
+    protected Text Txt(string name = "text", Object parent = null) => Make<Text>(name, parent);
 
     protected T[] Many<T>(int n, System.Func<int, T> make)
     {

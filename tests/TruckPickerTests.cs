@@ -26,7 +26,7 @@ public class TruckPickerTests : SceneKit
 
         Click(OnScreen(at[0]));
         Click(OnScreen(at[0]));
-        Host.Frame();
+        Host.Run(0.05f);
         Assert.Equal(2, picker.i_car);
         Assert.False(picker.next.activeSelf);
         Assert.False(picker.play.activeSelf);

@@ -94,7 +94,7 @@ namespace UnityEngine
             }
         }
 
-        static bool IsSerializableClass(Type t) => t.IsClass && !typeof(Object).IsAssignableFrom(t) && t.IsDefined(typeof(SerializableAttribute), false)
+        static bool IsSerializableClass(Type t) => t.IsClass && t.Assembly != typeof(object).Assembly && !typeof(Object).IsAssignableFrom(t) && t.IsDefined(typeof(SerializableAttribute), false)
             && !typeof(Delegate).IsAssignableFrom(t);
 
         /// <summary>Public and [SerializeField] fields of game types; every field of the engine's own types.</summary>
