@@ -26,7 +26,7 @@ public class Ai_Man : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		if ((Time.deltaTime % 100) == 1f) {
+		if ((Time.timeScale % 100) == 1f) {
 			Vector3 range;
 			float distance;
 			if (move) {

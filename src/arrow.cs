@@ -45,7 +45,7 @@ public class arrow : MonoBehaviour
 				Destroy(gameObject);
                 pc.UpdateScore();
 
-				transform.parent.GetComponent<missioncontroller>().ShowAll();
+				FindObjectOfType<missioncontroller>().ShowAll();
 
                     BotController[] bot = GameObject.FindObjectsOfType<BotController>();
                     foreach (var item in bot)

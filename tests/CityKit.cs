@@ -36,6 +36,7 @@ public abstract class CityKit : SceneKit
         cc.my_camera = Make<Cam>("CameraRig");
         cc.View = Many(7, i => Go("view" + i));
         cc.my_camera.target = cc.View[3].transform;
+        (cc.scoretext, cc.scoretext2) = (Txt("score"), Txt("score2"));
         Make<Image>("fader").gameObject.AddComponent<fader>().speed = 1;
         Make<AudioSource>("sndDie");
         Make<AudioSource>("sndHealthPack");
