@@ -179,7 +179,6 @@ public class MagCars : MonoBehaviour {
 		mcars[n].selected=true;
 		// The camera target is 5 - dx + dx per index: with dx 3, car 0 gives 2 and car 2 gives 8.
 		vx=indSelectedCar*dx-dx+5;
-		cameraMag.position = new Vector3(vx,cameraMag.position.y,cameraMag.position.z);
 	}
 
 	public void SelectWeapon(){

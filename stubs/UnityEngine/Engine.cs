@@ -196,7 +196,7 @@ namespace UnityEngine
         internal static void Broadcast(string message)
         {
             foreach (MonoBehaviour b in Live().ToArray())
-                if (b.enabled && !b.destroyed && b.gameObject.activeInHierarchy) Call(b, message);
+                if (b.started && b.enabled && !b.destroyed && b.gameObject.activeInHierarchy) Call(b, message);
         }
 
         internal static void Starts()
@@ -210,7 +210,7 @@ namespace UnityEngine
             }
         }
 
-        static float fixedAccumulator;
+        internal static float fixedAccumulator;
 
         internal static void Frame(float dt)
         {
@@ -231,6 +231,7 @@ namespace UnityEngine
                 Time.deltaTime = keep;
             }
             Input.SendMouseEvents();
+            Starts();
             Broadcast("Update");
             NavMeshAgent.MoveAll();
             foreach (Coroutine c in coroutines.ToArray())

@@ -17,7 +17,8 @@ namespace UnityEngine
         /// <summary>Forgets the scene, assets, prefs, time and input.</summary>
         public static void Reset()
         {
-            foreach (GameObject go in Engine.objects.ToArray()) go.destroyed = true;
+            foreach (GameObject go in Engine.objects.ToArray())
+                foreach (Transform t in go.transform.Subtree()) { t.gameObject.destroyed = true; t.gameObject.components.ForEach(c => c.destroyed = true); }
             Engine.objects.Clear();
             Engine.destroyQueue.Clear();
             Engine.coroutines.Clear();
@@ -31,6 +32,7 @@ namespace UnityEngine
             SceneBuilders.Clear();
             Application.pendingLevel = null;
             Application.loadedLevelName = string.Empty;
+            Engine.fixedAccumulator = 0;
             Time.time = 0; Time.frameCount = 0; Time.timeScale = 1; Time.deltaTime = 0;
             RenderSettings.skybox = null;
             Random.InitState(1);

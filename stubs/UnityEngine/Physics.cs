@@ -11,7 +11,7 @@ namespace UnityEngine
         bool enabledFlag = true;
         public bool enabled { get => enabledFlag; set => enabledFlag = value; }
         public bool isTrigger;
-        public Rigidbody attachedRigidbody => GetComponent<Rigidbody>();
+        public Rigidbody attachedRigidbody => GetComponentInParent<Rigidbody>();
         internal virtual float Radius => 0.5f;
         internal bool Live => enabled && !destroyed && gameObject.activeInHierarchy;
     }
@@ -59,7 +59,7 @@ namespace UnityEngine
                 for (int j = i + 1; j < all.Length; j++)
                 {
                     Collider a = all[i], b = all[j];
-                    if (a.gameObject == b.gameObject) continue;
+                    if (a.gameObject == b.gameObject || (a.attachedRigidbody != null && a.attachedRigidbody == b.attachedRigidbody)) continue;
                     float r = a.Radius + b.Radius;
                     if ((a.transform.position - b.transform.position).sqrMagnitude <= r * r) now.Add((a, b));
                 }
