@@ -35,6 +35,7 @@ namespace UnityEngine
             Engine.fixedAccumulator = 0;
             Time.time = 0; Time.frameCount = 0; Time.timeScale = 1; Time.deltaTime = 0;
             RenderSettings.skybox = null;
+            Screen.width = 1024; Screen.height = 768;
             Random.InitState(1);
         }
 
