@@ -42,7 +42,6 @@ namespace UnityEngine
     {
         readonly Dictionary<int, Vector3> points = new Dictionary<int, Vector3>();
         public void SetPosition(int index, Vector3 position) => points[index] = position;
-        public Vector3 GetPosition(int index) => points.TryGetValue(index, out Vector3 p) ? p : Vector3.zero;
     }
 
     public class TextMesh : Component { public string text; }
@@ -75,6 +74,5 @@ namespace UnityEngine
         public void SetBool(string name, bool value) => parameters[name] = value;
         public void SetTrigger(string name) => parameters[name] = true;
         public void Play(string stateName) { }
-        public float GetFloat(string name) => parameters.TryGetValue(name, out object v) ? (float)v : 0f;
     }
 }

@@ -27,7 +27,6 @@ namespace UnityEngine
         public Collider collider { get; internal set; }
         public GameObject gameObject => collider.gameObject;
         public Transform transform => collider.transform;
-        public Rigidbody rigidbody => collider.attachedRigidbody;
         public Vector3 relativeVelocity { get; internal set; }
     }
 
@@ -113,7 +112,7 @@ namespace UnityEngine
         }
     }
 
-    public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+    public enum ForceMode { Force, Impulse }
 
     public enum RigidbodyConstraints { None = 0, FreezePositionY = 4 }
 
@@ -131,9 +130,7 @@ namespace UnityEngine
         public void AddForce(Vector3 force, ForceMode mode)
         {
             if (isKinematic) return;
-            float m = mode == ForceMode.Acceleration || mode == ForceMode.VelocityChange ? 1f : mass;
-            float dt = mode == ForceMode.Force || mode == ForceMode.Acceleration ? Time.fixedDeltaTime : 1f;
-            velocity += force / m * dt;
+            velocity += force / mass * (mode == ForceMode.Force ? Time.fixedDeltaTime : 1f);
             if (constraints == RigidbodyConstraints.FreezePositionY) velocity.y = 0;
         }
         public void AddRelativeForce(float x, float y, float z) => AddForce(transform.rotation * new Vector3(x, y, z));

@@ -1,12 +1,11 @@
 // Stand-in for Unity's Transform and RectTransform: local position, rotation and scale under a
 // parent, with the world values derived from them.
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 
 namespace UnityEngine
 {
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal Transform parentTransform;
         internal readonly List<Transform> children = new List<Transform>();
@@ -28,9 +27,6 @@ namespace UnityEngine
                 foreach (Transform d in c.Subtree()) yield return d;
         }
 
-        public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
-        public int childCount => children.Count;
-        public Transform GetChild(int i) => children[i];
         public Transform root => parentTransform == null ? this : parentTransform.root;
 
         /// <summary>Setting the parent keeps the world position and rotation.</summary>
@@ -54,7 +50,6 @@ namespace UnityEngine
         }
 
         public Transform FindChild(string n) => children.FirstOrDefault(c => c.name == n);
-        public Transform Find(string n) => FindChild(n);
 
         public Vector3 localPosition { get => localPos; set => localPos = value; }
         public Quaternion localRotation { get => localRot; set => localRot = value; }
@@ -75,8 +70,6 @@ namespace UnityEngine
 
         public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
         public Vector3 forward => rotation * Vector3.forward;
-        public Vector3 right => rotation * Vector3.right;
-        public Vector3 up => rotation * Vector3.up;
 
         public Vector3 TransformPoint(Vector3 p)
         {
