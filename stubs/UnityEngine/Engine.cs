@@ -44,9 +44,12 @@ namespace UnityEngine
             Debug.LogException(ex);
         }
 
-        internal static void Send(GameObject go, string name, object arg)
+        /// <summary>Calls the message on every MonoBehaviour of the object; false when none has it.</summary>
+        internal static bool Send(GameObject go, string name, object arg)
         {
-            foreach (var b in go.components.OfType<MonoBehaviour>().ToArray()) Call(b, name, arg);
+            bool any = false;
+            foreach (var b in go.components.OfType<MonoBehaviour>().ToArray()) any |= Call(b, name, arg);
+            return any;
         }
 
         /// <summary>Awake once, then OnEnable when enabled, for a component on an active object.</summary>

@@ -122,10 +122,7 @@ namespace UnityEngine
         /// <summary>Calls the method on every MonoBehaviour here, whatever its visibility.</summary>
         public void SendMessage(string methodName)
         {
-            bool any = false;
-            foreach (var b in components.OfType<MonoBehaviour>().ToArray())
-                any |= Engine.Call(b, methodName);
-            if (!any) Debug.LogError("SendMessage " + methodName + " has no receiver!");
+            if (!Engine.Send(this, methodName, null)) Debug.LogError("SendMessage " + methodName + " has no receiver!");
         }
 
         public static GameObject Find(string name) => Engine.objects.FirstOrDefault(g => g.name == name && g.activeInHierarchy);

@@ -52,15 +52,15 @@ namespace UnityEngine
         {
             foreach (Rigidbody rb in Engine.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<Rigidbody>()).ToArray())
                 rb.Move(dt);
-            Collider[] all = Colliders().ToArray();
+            var all = Colliders().Select(c => (c, body: c.attachedRigidbody, at: c.transform.position)).ToArray();
             var now = new HashSet<(Collider, Collider)>();
             for (int i = 0; i < all.Length; i++)
                 for (int j = i + 1; j < all.Length; j++)
                 {
-                    Collider a = all[i], b = all[j];
-                    if (a.gameObject == b.gameObject || (a.attachedRigidbody != null && a.attachedRigidbody == b.attachedRigidbody)) continue;
-                    float r = a.Radius + b.Radius;
-                    if ((a.transform.position - b.transform.position).sqrMagnitude <= r * r) now.Add((a, b));
+                    var (a, b) = (all[i], all[j]);
+                    if (a.c.gameObject == b.c.gameObject || (a.body != null && a.body == b.body)) continue;
+                    float r = a.c.Radius + b.c.Radius;
+                    if ((a.at - b.at).sqrMagnitude <= r * r) now.Add((a.c, b.c));
                 }
             foreach (var (a, b) in now)
             {
