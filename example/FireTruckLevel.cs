@@ -106,7 +106,7 @@ public class FireTruckLevel
         c.Tutotial = Gos("tutorial", 8, c, false);
         c._TUTOR = Go("TUTOR");
         c.tut = Make<Toggle>("tut");
-        c.radio = new[] { new AudioClip(), new AudioClip() };
+        c.radio = new[] { new AudioClip(), new AudioClip(), new AudioClip() };
         c.radio_source = Make<AudioSource>("radio");
         c.screenFader = Make<ScreenFader>("fader");
         c.scoretext = Make<Text>("Score");

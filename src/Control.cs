@@ -539,8 +539,8 @@ public class Control : MonoBehaviour
         UI.button = null;
         UI.butt = 0;
 
-        // Each press toggles play or stop and moves to the next clip index, going back to 0 after
-        // the last.
+        // Each press toggles play or stop (play starts the clip at i_radio) and moves to the next
+        // clip index, going back to 0 after the last.
         radiob = !radiob;
         if (!radiob)
         {
@@ -548,6 +548,7 @@ public class Control : MonoBehaviour
         }
         else
         {
+            radio_source.clip = radio[i_radio];
             radio_source.Play();
         }
         i_radio++;

@@ -285,7 +285,6 @@ public class Button2:MonoBehaviour{
 	Vector3 replace;
 
 	void Update(){
-		angle = transform.localScale.x;
 		int eg = 0;
 		if (transform.name == UI.button) {
 			if (e==0){e=2;}
@@ -320,6 +319,8 @@ public class Button2:MonoBehaviour{
 
 	void  Start(){
 		replace = transform.localScale;
+		// The wobble starts from the resting scale; angle then tracks the last wobble value.
+		angle = replace.x;
 	}
 }
 

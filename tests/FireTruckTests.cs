@@ -88,8 +88,11 @@ public class TruckButtonsTests : SceneKit
         }
         c.button_radio();
         Assert.True(c.radio_source.isPlaying);
+        Assert.Same(c.radio[0], c.radio_source.clip);
         c.button_radio();
         Assert.False(c.radio_source.isPlaying);
+        c.button_radio();
+        Assert.Same(c.radio[2], c.radio_source.clip);
         Assert.Equal(0, c.i_radio);
         c.button_kprD();
         Assert.True(!c.kppD_btn.activeSelf && c.kppR_btn.activeSelf);
