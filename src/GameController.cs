@@ -78,6 +78,21 @@ public class GameController : MonoBehaviour
                 MakeBotinWave();
             }
         }
+        // After a wave, the next one starts once time2newWave has counted down, with botmulti
+        // times the kills to reach.
+        if (endwave)
+        {
+            time2newWave -= Time.deltaTime;
+            nextwavetext.text = ((int)time2newWave).ToString();
+            if (time2newWave <= 0)
+            {
+                waveNumber++;
+                botInWave *= botmulti;
+                endwave = false;
+                Nextwave.SetActive(false);
+                time2newWave = cupoftime;
+            }
+        }
     }
 
     private IEnumerator Mission()
@@ -274,7 +289,7 @@ public class GameController : MonoBehaviour
         if (botNum + player.GetComponent<PlayerController>().mission_Kills >= botInWave)
         {
             // The wave ends only once every bot in it is killed and this is not the last wave;
-            // endwave then blocks spawning until reset.
+            // endwave then blocks spawning until Update starts the next wave.
             if (waveMAX != waveNumber && player.GetComponent<PlayerController>().mission_Kills >= botInWave)
             {
                 endwave = true;

@@ -91,14 +91,16 @@ public class MenuManager : MonoBehaviour
 
   private void LoadPlayerData()
   {
-    // Progress is loaded only for location 0; other locations keep the values set in playerInfo.
-    int index = 0;
+    // Progress is loaded for every location in the arrays.
+    for (int index = 0; index < this.playerInfo.LevelsEnded.Length; ++index)
+    {
     if (PlayerPrefs.HasKey("LevelCurrent" + index))
             playerInfo.LevelsCurrent[index] = PlayerPrefs.GetInt("LevelCurrent" + index);
     if (PlayerPrefs.HasKey("LevelEnded" + index))
       this.playerInfo.LevelsEnded[index] = PlayerPrefs.GetInt("LevelEnded"+ index);
     else
       this.playerInfo.LevelsEnded[index] = 0;
+    }
     if (PlayerPrefs.HasKey("Score"))
       this.playerInfo.Score = PlayerPrefs.GetInt("Score");
     if (PlayerPrefs.HasKey("GAMEMODE"))

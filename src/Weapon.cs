@@ -292,8 +292,9 @@ public class Weapon : MonoBehaviour
 			if (!isBot)
 			{
 
-				// The player's shot aims at the enemy in the aim trigger closest to the aim
+				// The player's shot aims at the live enemy in the aim trigger closest to the aim
 				// object, and fires straight ahead otherwise. sanar is that trigger, set in the scene.
+				sanar.enemy.RemoveAll(e => e == null);
 				if (sanar.enemy.Count > 0)
 
 				{

@@ -49,7 +49,7 @@ public class aim : MonoBehaviour
 
     /// <summary>
     /// Removes the first matching entry. Objects destroyed while inside the trigger stay in the
-    /// list, which closedobj skips as null.
+    /// list until the player's next shot drops them.
     /// </summary>
     void OnTriggerExit(Collider other)
     {

@@ -15,8 +15,7 @@ public class missioncontroller : MonoBehaviour {
 
     public void HideOther(GameObject target)
     {
-        // Only active children are listed, so ShowAll's bound depends on what was active at
-        // HideOther.
+        // Only active children are listed; ShowAll walks missionStart, every child taken at Start.
         mission = GetComponentsInChildren<Transform>();
         for (int i = 1; i < mission.Length; i++)
         {
@@ -35,9 +34,8 @@ public class missioncontroller : MonoBehaviour {
 
     public void ShowAll()
     {
-        // Takes its bound from mission, which is filled by HideOther, and stops one short of the
-        // last entry.
-        for (int i = 1; i < mission.Length-1; i++)
+        // Shows every child taken at Start that still exists.
+        for (int i = 1; i < missionStart.Length; i++)
         {
             if (missionStart[i] != null)
             {

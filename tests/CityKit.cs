@@ -67,6 +67,7 @@ public abstract class CityKit : SceneKit
         gm.joy2 = Make<Canvas>("joy2").gameObject;
         (gm.tutor, gm.GAME, gm.SHOP) = (Hidden("tutor"), Hidden("GAME"), Hidden("SHOP"));
         (gm.ScreenWin, gm.ScreenLose, gm.Nextwave) = (Hidden("ScreenWin"), Hidden("ScreenLose"), Hidden("Nextwave"));
+        gm.nextwavetext = Txt("nextwavetext", gm.Nextwave);
         gm.tutorl = Many(5, i => Hidden("tutorial" + i));
         gm.tutortarget = Many(5, i => Go("tutortarget" + i));
         (gm.botMax, gm.radius, gm.botInWave) = (3, 20, 4);

@@ -72,15 +72,17 @@ public class LevelMenuTests : SceneKit
     }
 
     [Fact]
-    public void ALocationOpensItsLevelsAndSurvivalStartsLevel20()
+    public void ALocationOpensItsOwnLevelsAndSurvivalStartsLevel20()
     {
+        PlayerPrefs.SetInt("LevelEnded1", 2);
         Build();
         menu.SelectLocation(1);
         Assert.True(menu.LevelMenu.gameObject.activeSelf);
-        Assert.True(Button(0).curImage.sprite == unlocked && Button(1).curImage.sprite == blocked);
+        Assert.True(Button(2).curImage.sprite == unlocked && Button(3).curImage.sprite == blocked);
         menu.SwitchSurvival(true);
         menu.SelectLocation(1);
         Assert.Equal(20, PlayerPrefs.GetInt("LevelCurrent1"));
+        Assert.Equal(2, PlayerPrefs.GetInt("LevelEnded1"));
         Assert.Equal(1, PlayerPrefs.GetInt("Location"));
         Host.Frame();
         Assert.Equal("Play", Application.loadedLevelName);
@@ -99,7 +101,7 @@ public class MissionTests : CityKit
         T m = Make<T>(name, missions);
         m.transform.position = at;
         Sphere(m.gameObject, 1, true);
-        m.GetType().GetField("miss").SetValue(m, Txt("miss", m));
+        m.GetType().GetField("miss").SetValue(m, Txt("miss"));
         return m.gameObject;
     }
 
@@ -112,7 +114,6 @@ public class MissionTests : CityKit
         deliver = Marker<MissionDeliver>("deliver", new Vector3(50, 0, 0));
         survive = Marker<MissionSurvive>("survive", new Vector3(-50, 0, 0));
         destroy = Marker<missiondestroy>("destroy", new Vector3(0, 0, 50));
-        Go("spare", missions);
         van = Make<Cameras>("van").transform;
         van.position = new Vector3(0, 0, -80);
         van.gameObject.AddComponent<Damage_car>().damage_audio = van.gameObject.AddComponent<AudioSource>();
@@ -150,7 +151,7 @@ public class MissionTests : CityKit
     }
 
     [Fact]
-    public void TheSurviveMissionPays1000WhenItsTimerEnds()
+    public void TheSurviveMissionPays1000WhenItsTimerEndsAndEveryOtherMarkerComesBack()
     {
         Build();
         Walk(survive.transform.position);
@@ -160,6 +161,14 @@ public class MissionTests : CityKit
         Host.Run(0.2f);
         Assert.Equal(1500, pc.money);
         Assert.False(pc.missionFlag_Timer || pc.Time1.enabled);
+        Assert.True(deliver.activeSelf && destroy.activeSelf);
+
+        Host.Run(3f);
+        Walk(destroy.transform.position);
+        Assert.False(deliver.activeSelf);
+        pc.mission_Kills = 15;
+        Host.Run(0.1f);
+        Assert.True(deliver.activeSelf);
     }
 
     [Fact]

@@ -109,6 +109,27 @@ public class PlayerWeaponTests : CityKit
     }
 
     [Fact]
+    public void AfterTheOnlyTrackedBotIsKilledTheNextShotGoesStraightAhead()
+    {
+        BuildCity();
+        Player far = Target("far", new Vector3(0, 0, 30));
+        Open();
+        Host.Frame();
+        var bot = (GameObject)Object.Instantiate(botPrefab, new Vector3(5, 0, 5), Quaternion.identity);
+        Host.Frame();
+        Assert.Single(sight.enemy);
+        bot.GetComponent<Player>().health = 0;
+        Host.Frame();
+        wc.SetFire(true);
+        Host.Frame();
+        wc.SetFire(false);
+        Host.Run(0.2f);
+        Assert.True(far.health < 100);
+        Assert.True(wc.weapons[0].canFire);
+        Assert.Empty(Host.Exceptions);
+    }
+
+    [Fact]
     public void TheLastRoundReloadsFromASpareAnEmptyGunClicksAndType2ThrowsAGrenade()
     {
         BuildCity();
@@ -184,23 +205,34 @@ public class BotTests : CityKit
     }
 
     [Fact]
-    public void TheBossComesOnceAtTheLastWaveAndHPBarsScale()
+    public void AKilledWaveCountsDownToTheNextAndTheBossComesOnceAtTheLastAndHPBarsScale()
     {
         BuildCity();
+        GameObject bossBot = Bot();
+        bossBot.name = "boss";
         var boss = Make<botIsBosHitler>("bossSpawner");
-        (boss.bot, boss.makeNewBots) = (botPrefab, true);
-        (gm.waveNumber, gm.waveMAX) = (2, 3);
+        (boss.bot, boss.makeNewBots) = (Prefab(bossBot), true);
+        (gm.MakeBotArroundPlayer, gm.botAddDelay, gm.botInWave, gm.botmulti) = (true, 1, 2, 2);
+        (gm.waveNumber, gm.waveMAX, gm.time2newWave, gm.cupoftime) = (2, 3, 3, 5);
         var bar = Make<BotHPBar>("bar");
         (bar.bot, bar.camTrf) = (Make<Player>("target", bar), bar.transform);
         (bar.rend, bar.redBar, bar.whiteBar) = (bar.gameObject.AddComponent<MeshRenderer>(), Go("red", bar).transform, Go("white", bar).transform);
         (bar.bot.isBot, bar.bot.health) = (true, 100);
         Open();
-        Host.Run(0.5f);
-        Assert.Empty(Object.FindObjectsOfType<BotController>());
-        gm.waveNumber = 3;
-        Host.Run(0.5f);
-        Assert.Single(Object.FindObjectsOfType<BotController>());
+        Host.Run(2.5f);
+        foreach (BotController b in Object.FindObjectsOfType<BotController>()) b.GetComponent<Player>().health = 0;
+        Host.Run(1f);
+        Assert.True(gm.endwave && gm.Nextwave.activeSelf);
+        Assert.Equal("2", gm.nextwavetext.text);
+        Assert.Null(Object.FindObjectOfType<BotController>());
+        Host.Run(3f);
+        Assert.Equal(3, gm.waveNumber);
+        Assert.True(!gm.endwave && !gm.Nextwave.activeSelf);
+        Assert.Equal((4, 5f), (gm.botInWave, gm.time2newWave));
+        Assert.NotNull(GameObject.Find("boss(Clone)"));
         Assert.False(boss.makeNewBots);
+        Host.Run(2f);
+        Assert.Single(Object.FindObjectsOfType<BotController>(), b => b.name == "boss(Clone)");
 
         bar.bot.health = 30;
         Host.Frame();
