@@ -44,6 +44,8 @@ public class ShopPanel : MonoBehaviour {
 					if(ind>100)
 						ind=100;
 					PlayerPrefs.SetInt("TrainBrakes",ind);
+
+					GameObject.Find("TextScore").GetComponent<Text>().text = "$"+PlayerPrefs.GetInt ("score");
 			}
 		}
 	}

@@ -141,7 +141,9 @@ public class pAI : MonoBehaviour
             // cooldown.
             if (ft < 0.5f)
             {
-                // Damage is divided by armor, then armor is reduced by the full hit.
+                // Armor at or below 1 becomes 1, so the full hit reaches health and the divisor is
+                // never zero; damage is divided by armor, then armor is reduced by the full hit.
+                if (pl.armor <= 1) pl.armor = 1;
                 pl.health -= damageOnHit / pl.armor;
                 pl.armor -= damageOnHit;
 

@@ -157,32 +157,35 @@ public class EnemyTests : ArenaKit
     }
 
     [Fact]
-    public void EnemiesChaseAndRamThroughArmorMoreWhenTheCarIsSlowAndDieIntoGoldAndAKill()
+    public void SpawnedEnemiesChaseAndRamThroughArmorMoreWhenTheCarIsSlowAndDieIntoGoldAndAKill()
     {
         BuildArena();
         var detect = Make<pAIDetect>("detect");
-        Sphere(detect.gameObject, 1, true);
+        Sphere(detect.gameObject, 50, true);
         GameObject point = Go("spawnPoint", null, "Spawn");
+        point.transform.position = new Vector3(0, 0, 50);
         point.AddComponent<pSpawn>();
         Sphere(point, 1, true);
+        spawns.timeDelay = 3;
         Open();
-        Host.Run(0.05f);
-        Assert.True(point.GetComponent<pSpawn>().on);
-        pAI enemy = Enemy(new Vector3(0, 0, 20));
         Host.Run(0.5f);
-        Assert.True(enemy.transform.position.z < 20);
-        Host.Run(3f);
+        Assert.True(point.GetComponent<pSpawn>().on);
+        pAI enemy = Object.FindObjectOfType<pAI>();
+        Assert.True(enemy.transform.position.z < 50);
+        Host.Run(6f);
         Assert.Equal(100 - 10 - 5f, car.health);
         Assert.Equal(1 - 10f, car.armor);
         Assert.Equal(50f, enemy.health);
+        Host.Run(3f);
+        Assert.Equal(100 - 2 * (10 + 5f), car.health);
 
-        int gold = car.scores;
+        int gold = car.scores, bots = spawns.currentBotOnScene;
         enemy.health = 0;
         Host.Frame();
         Assert.True(enemy == null);
         Assert.InRange(car.scores - gold, 6, 9);
         Assert.Equal(1, finder.currentKills);
-        Assert.Equal(0, spawns.currentBotOnScene + 1);
+        Assert.Equal(bots - 1, spawns.currentBotOnScene);
         Assert.NotNull(Object.FindObjectOfType<MaterialChanger>());
     }
 }
@@ -209,15 +212,20 @@ public class WinLoseTests : ArenaKit
         Host.Run(65f);
         Assert.Equal("1:03", finder.timerMission.GetComponent<Text>().text);
         Assert.Equal("0/16", finder.killStreak.text);
-        finder.currentKills = 16;
-        finder.CheckWin();
+        for (int i = 0; i < 17; i++) Enemy(new Vector3(0, 0, 40));
+        var blast = Make<WGranade>("blast");
+        blast.transform.position = new Vector3(0, 0, 40);
+        (blast.byPlayer, blast.radius, blast.energy) = (true, 5, 1000);
+        Open();
         Host.Run(2.1f);
+        Assert.Equal(17, finder.currentKills);
         Assert.Equal(new[] { finder.activeStar, finder.activeStar, finder.activeStar }, finder.stars.Select(s => s.sprite));
         Assert.Equal("60", finder.rewardText.text);
         Assert.Equal(3, PlayerPrefs.GetInt("LevelEnded0"));
         Assert.Equal(3, PlayerPrefs.GetInt("lvl0_3"));
         Assert.True(panel.gameObject.activeSelf && Time.timeScale == 0);
-        Assert.Equal(60, PlayerPrefs.GetInt("SCORES"));
+        Assert.Equal(car.scores, PlayerPrefs.GetInt("SCORES"));
+        Assert.Equal(1, PlayerPrefs.GetInt("CountTry"));
         int s = finder.timerMission.s;
         Assert.Equal($"BEST TIME: {s / 60}:{s % 60:00}", panel.txtYT.text);
         finder.LoadLevelNext("Level");

@@ -130,7 +130,7 @@ public class TrainUpgradeTests : TrainKit
     {
         PlayerPrefs.SetInt("score", 350);
         PlayerPrefs.SetInt("TrainEngine", 90);
-        Txt("TextScore");
+        Text money = Txt("TextScore");
         var engine = Make<ShopPanel>("engine");
         (engine.type, engine.indicator, engine.btnBuy) = (1, Make<Image>("bar"), Make<Image>("buyEngine").gameObject);
         var brakes = Make<ShopPanel>("brakes");
@@ -148,6 +148,7 @@ public class TrainUpgradeTests : TrainKit
         brakes.Buy();
         Assert.Equal(10, PlayerPrefs.GetInt("TrainBrakes"));
         Assert.Equal(50, PlayerPrefs.GetInt("score"));
+        Assert.Equal("$50", money.text);
         Host.Frame();
         Assert.Equal(1f, engine.indicator.transform.localScale.x);
         Assert.Equal(0.333f, brakes.btnBuy.GetComponent<Image>().color.a);
