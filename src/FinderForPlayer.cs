@@ -219,7 +219,8 @@ public class FinderForPlayer : MonoBehaviour {
 		
 	}
 	public void CheckWin(){
-		// Each kill is counted one at a time, so the win starts once, on the kill that reaches needKills.
+		// Each kill is counted one at a time, so the win starts once, on the kill that reaches
+		// needKills.
 		if (currentKills == needKills) {
 			StartCoroutine (WaitWin ());
 		}
