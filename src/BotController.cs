@@ -157,8 +157,8 @@ public class BotController : MonoBehaviour
 									if (this.weapons.currentWeaponId == 1) {
 											animator.SetInteger ("WeaponType_int", 2);
 											animator.SetTrigger ("shoot");
-											animator.SetInteger ("WeaponType_int", 2);
-										animator.SetBool ("Shoot_b", true);
+											animatorW.SetInteger ("WeaponType_int", 2);
+										animatorW.SetBool ("Shoot_b", true);
 									}
 									if (this.weapons.currentWeaponId == 2) {
 											animator.SetInteger ("WeaponType_int", 9);
@@ -203,7 +203,7 @@ public class BotController : MonoBehaviour
 								GameObject.Find ("GameController").GetComponent<GameController> ().botNum -= 1;
 								Destroy (gameObject);
 							}
-							if (!agent.isOnNavMesh) {
+							else if (!agent.isOnNavMesh) {
 								GameObject.Find ("GameController").GetComponent<GameController> ().botNum -= 1;
 								Destroy (gameObject);
 							}
@@ -266,12 +266,10 @@ public class BotController : MonoBehaviour
 	void OnTriggerEnter(Collider other) {
 		if (other.name == "Car_player1" || other.name == "collider") {
 			Death ();
-			DeathAction ();
 		}
 		if (other.tag == "car") {
 			Death ();
 			cc.aggression += 1;
-			DeathAction ();
 		}
 	}
 		

@@ -58,8 +58,8 @@ public class GameController : MonoBehaviour
         if (MakeBotArroundPlayer)
             _t = botAddDelay;
 
-        // Location falls back to 0 here, while LoadMenu and Replay fall back to 1, so a missing
-        // "Location" key reads a different level slot than it saves ammo under.
+        // Location falls back to 0 here, as in LoadMenu, Replay and the Shop, so a missing
+        // "Location" key reads the same slot that ammo and money are saved under.
         int location = PlayerPrefs.GetInt("Location");
         currentLevel = PlayerPrefs.GetInt("LevelCurrent"+location);
         Debug.LogWarning("Loaded Level: " + currentLevel);
@@ -180,7 +180,7 @@ public class GameController : MonoBehaviour
 
     public void LoadMenu()
     {
-        int location = PlayerPrefs.GetInt("Location",1);
+        int location = PlayerPrefs.GetInt("Location");
         // Ammo is saved per location under keys "w1"+location to "w7"+location, so weapons must
         // hold at least seven entries.
         PlayerPrefs.SetInt("w1"+location, playerWeapons.weapons[0].bulletsMag);
@@ -228,7 +228,7 @@ public class GameController : MonoBehaviour
 
     public void Replay()
     {
-        int location = PlayerPrefs.GetInt("Location",1);
+        int location = PlayerPrefs.GetInt("Location");
         PlayerPrefs.SetInt("w1"+location, playerWeapons.weapons[0].bulletsMag);
         PlayerPrefs.SetInt("w2"+location, playerWeapons.weapons[1].bulletsMag);
         PlayerPrefs.SetInt("w3"+location, playerWeapons.weapons[2].bulletsMag);

@@ -56,7 +56,7 @@ public class PlayerController : MonoBehaviour {
 		
 		// Money is stored per location under "Score" plus the location number. 500 is used only
 		// when no plain "Score" key exists.
-		int currentLocation=PlayerPrefs.GetInt("Location",1);
+		int currentLocation=PlayerPrefs.GetInt("Location");
 		if(PlayerPrefs.HasKey("Score"))
 			this.money=PlayerPrefs.GetInt("Score"+currentLocation.ToString());
 		else
@@ -110,7 +110,7 @@ public class PlayerController : MonoBehaviour {
 		this.health2.text="Health: "+(player.health/20).ToString();
 		// The bar scale is the fraction of starthp left: 1000 of 2000 gives 0.5.
 		float st = player.health / starthp;
-		hpbar.transform.localScale = new Vector3(st, hpbar.transform.localScale.y, hpbar.transform.localScale.x);
+		hpbar.transform.localScale = new Vector3(st, hpbar.transform.localScale.y, hpbar.transform.localScale.z);
 	}
 	
 	IEnumerator UpdateWGUIALL(){

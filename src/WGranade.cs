@@ -27,6 +27,8 @@ public class WGranade : MonoBehaviour {
 	}
 
 	void Explossion(){
+		// A grenade goes off once, though the timer and a touch, or two touches, may both call it.
+		if (!enabled) return;
 
 		if (!byPlayer) {
 			GameObject[] objs = GameObject.FindGameObjectsWithTag ("Player");
@@ -103,6 +105,7 @@ public class WGranade : MonoBehaviour {
 		}
 
 		Destroy (gameObject);
+		enabled = false;
 	}
 	/// <summary>
 	/// Touching the opposing side's tag sets it off before delay ends.

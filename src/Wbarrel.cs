@@ -53,6 +53,8 @@ public class Wbarrel : MonoBehaviour {
 			}
 		}
 		Destroy (gameObject);
+		// Destroy waits for the end of the frame; off, the barrel takes no further physics steps.
+		enabled = false;
 
 	}
 

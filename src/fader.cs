@@ -42,9 +42,8 @@ public class fader : MonoBehaviour
 		if(on)
 		{
 			t -= Time.deltaTime * speed;
-			// The colour is fixed at the start value, so the image holds coloroffade until t runs
-			// out and then clears at once.
-			GetComponent<Image>().color = coloroffade;
+			// The colour keeps coloroffade's tint while its alpha follows t down to 0.
+			GetComponent<Image>().color = new Color(coloroffade.r, coloroffade.g, coloroffade.b, t);
 			if(t < 0)
 			{
 				t = 0;

@@ -205,6 +205,23 @@ public class BotTests : CityKit
     }
 
     [Fact]
+    public void ACarThatHitsABotKillsItOnce()
+    {
+        BuildCity();
+        Open();
+        Host.Frame();
+        Object.Instantiate(botPrefab, new Vector3(0, 0, 30), Quaternion.identity);
+        GameObject car = Go("collider");
+        car.transform.position = new Vector3(0, 0, 29);
+        Sphere(car, 1, true);
+        Open();
+        Host.Run(0.1f);
+        Assert.Null(Object.FindObjectOfType<BotController>());
+        Assert.Equal(1, pc.mission_Kills);
+        Assert.Equal(0, gm.botNum);
+    }
+
+    [Fact]
     public void AKilledWaveCountsDownToTheNextAndTheBossComesOnceAtTheLastAndHPBarsScale()
     {
         BuildCity();
@@ -271,7 +288,7 @@ public class PlayerHealthTests : CityKit
         player.health = 0;
         Host.Frame();
         Assert.True(first == null);
-        Assert.Equal(200, PlayerPrefs.GetInt("Score1"));
+        Assert.Equal(200, PlayerPrefs.GetInt("Score0"));
         Assert.Equal(1f, Time.timeScale);
         Assert.Equal("Play", Application.loadedLevelName);
     }
@@ -310,8 +327,8 @@ public class PlayerHealthTests : CityKit
 
         gm.LoadMenu();
         Host.Frame();
-        Assert.Equal(3, PlayerPrefs.GetInt("w71"));
-        Assert.Equal(500, PlayerPrefs.GetInt("Score1"));
+        Assert.Equal(3, PlayerPrefs.GetInt("w70"));
+        Assert.Equal(500, PlayerPrefs.GetInt("Score0"));
         Assert.Equal(1, PlayerPrefs.GetInt("levels"));
         Assert.Equal("Screen1", Application.loadedLevelName);
     }

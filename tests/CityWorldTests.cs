@@ -41,7 +41,7 @@ public class ExplosiveTests : SceneKit
         Assert.Equal(500 - 30, car.GetComponent<Damage_car>().health);
 
         barrel.GetComponent<Player>().health = 0;
-        Host.Run(0.1f);
+        Host.Frame(0.1f);
         Assert.True(barrel == null);
         Assert.NotNull(GameObject.Find("Explosion(Clone)"));
         Assert.Equal(2000f - 10, walker.health);
