@@ -357,6 +357,7 @@ public class UI : MonoBehaviour{
 						RaycastHit H;
 						Physics.Raycast (R1, out H);
 						if (H.collider != null) {
+							button = H.collider.name;
 							if (Click == 0) {
 								Click = 1;
 							}

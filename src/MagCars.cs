@@ -319,9 +319,9 @@ public void PrevCar(){
 			weaponsStatus[indSelectedWeapon]=1;
 			PlayerPrefs.SetInt("weaponST"+(indSelectedWeapon).ToString(),1);
 			txtTextMoney.text= PlayerPrefs.GetInt("SCORES").ToString();
-			btnSelect.SetActive(true);
-			btnBuy.SetActive(false);
-			txtCost.SetActive(false);
+			btnSelectW.SetActive(true);
+			btnBuyW.SetActive(false);
+			txtCostW.SetActive(false);
 			SelectWeapon();
 		}		
 	}
@@ -365,7 +365,8 @@ public void PrevCar(){
 			if (indSelectedCar==isc){
 				btnBuy.SetActive(false);
 				txtCost.SetActive(false);
-				btnSelect.SetActive(true);
+				btnSelect.SetActive(false);
+				txtsc.SetActive(true);
 			} else{txtsc.SetActive(false);}
 			
 		} else {

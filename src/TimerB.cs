@@ -27,10 +27,10 @@ public class TimerB : MonoBehaviour {
                    GBNHZshow.Instance.ShowNow();
                }
             }
-            // Resetting to 0 drops the fraction over 1 s, so the clock runs slightly slow.
+            // Taking off one second keeps the fraction over it, so the clock keeps real time.
             if (t > 1)
             {
-                t = 0;
+                t -= 1;
                 s++;
 
 

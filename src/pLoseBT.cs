@@ -14,10 +14,10 @@ public class pLoseBT : MonoBehaviour {
 		if (!scores) {
 			
 			if (!islose) {
-				PlayerPrefs.SetInt ("SCORES", PlayerPrefs.GetInt ("SCORES") + 250);
 				// The saved SCORES becomes the live car's gold, with the car found by name as
-				// "PlayerCar" plus the CurrentCar index.
+				// "PlayerCar" plus the CurrentCar index, and the win adds 250 to it.
 				PlayerPrefs.SetInt ("SCORES", GameObject.Find ("PlayerCar" + PlayerPrefs.GetInt ("CurrentCar").ToString ()).GetComponent < pPlayer > ().scores);
+				PlayerPrefs.SetInt ("SCORES", PlayerPrefs.GetInt ("SCORES") + 250);
 				// With no stored best, this run becomes the best. Its time goes into txtYT and
 				// txtBT is cleared.
 				if (!PlayerPrefs.HasKey ("BTIME")) {

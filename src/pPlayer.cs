@@ -124,6 +124,8 @@ public class pPlayer : MonoBehaviour {
 	public void SelectBooster(bool on, int i, float timer)
 	{
 		if (on) {
+			// A booster still running is undone first, so a second pickup only restarts its time.
+			if (boosterTimer[i] > 0) SelectBooster (false, i, 0);
 			boosterTimer[i] = timer;
 			BoosterUI bui = Instantiate(FinderForPlayer.Instance.boosterPrefab).GetComponent<BoosterUI>();
 			bui.gameObject.transform.parent = FinderForPlayer.Instance.parentBooster.transform;
@@ -350,6 +352,9 @@ public class pPlayer : MonoBehaviour {
 	}
 	void OnTriggerExit(Collider col)
 	{
+		if (col.CompareTag ("Wall")) {
+			wall = false;
+		}
 	}
 
 	public void Fire()
@@ -373,7 +378,7 @@ public class pPlayer : MonoBehaviour {
 		}
 	}
 	void Update () {
-		if(Input.GetKeyDown(KeyCode.R))
+		if(Input.GetKeyDown(KeyCode.R) && GameObject.Find("Lose") != null)
 		{
 			GameObject.Find("PlayerCar"+PlayerPrefs.GetInt("CurrentCar")).GetComponent<pPlayer>().health = 100;
 			GameObject.Find("PlayerCar"+PlayerPrefs.GetInt("CurrentCar")).GetComponent<pPlayer>().gameover = false;

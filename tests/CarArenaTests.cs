@@ -129,6 +129,22 @@ public class DrivingTests : ArenaKit
         Host.Run(0.5f);
         Assert.True(car.transform.eulerAngles.y > 5 && car.transform.eulerAngles.y < 180);
     }
+
+    [Fact]
+    public void AtAWallATargetBehindCutsTheThrottleOnlyUntilTheCarLeavesIt()
+    {
+        BuildArena();
+        GameObject wall = Go("wall", null, "Wall");
+        Sphere(wall, 1, true);
+        Open();
+        Host.Axis("Horizontal", -1);
+        finder.SetMove(true);
+        Host.Run(0.1f);
+        Assert.True(car.KRev && !car.KU);
+        wall.transform.position = new Vector3(0, 0, 100);
+        Host.Run(0.1f);
+        Assert.True(car.KU && !car.KRev);
+    }
 }
 
 public class EnemyTests : ArenaKit
@@ -210,7 +226,7 @@ public class WinLoseTests : ArenaKit
         car.win = panel.gameObject;
         Open();
         Host.Run(65f);
-        Assert.Equal("1:03", finder.timerMission.GetComponent<Text>().text);
+        Assert.Equal("1:05", finder.timerMission.GetComponent<Text>().text);
         Assert.Equal("0/16", finder.killStreak.text);
         for (int i = 0; i < 17; i++) Enemy(new Vector3(0, 0, 40));
         var blast = Make<WGranade>("blast");
@@ -224,7 +240,7 @@ public class WinLoseTests : ArenaKit
         Assert.Equal(3, PlayerPrefs.GetInt("LevelEnded0"));
         Assert.Equal(3, PlayerPrefs.GetInt("lvl0_3"));
         Assert.True(panel.gameObject.activeSelf && Time.timeScale == 0);
-        Assert.Equal(car.scores, PlayerPrefs.GetInt("SCORES"));
+        Assert.Equal(car.scores + 250, PlayerPrefs.GetInt("SCORES"));
         Assert.Equal(1, PlayerPrefs.GetInt("CountTry"));
         int s = finder.timerMission.s;
         Assert.Equal($"BEST TIME: {s / 60}:{s % 60:00}", panel.txtYT.text);
@@ -311,6 +327,11 @@ public class PickupTests : ArenaKit
         BoosterUI[] badges = finder.parentBooster.GetComponentsInChildren<BoosterUI>();
         Assert.Equal(2, badges.Length);
         Assert.Equal("1", badges[0].timeText.text);
+        var again = Pickup("speed2", new Vector3(0, 0, 1)).AddComponent<GiveSomeBoost>();
+        (again.boostType, again.timeDuration) = (1, 2);
+        Open();
+        Host.Run(0.1f);
+        Assert.Equal(speed + 10000, car.speedMov);
         Host.Run(2.1f);
         Assert.Equal(speed, car.speedMov);
         Assert.Equal(1f, car.armor);
