@@ -23,11 +23,13 @@ public class playerControl : MonoBehaviour {
 	void Start()
 	{
 		controller = GetComponent<CharacterController>();
+		landSpeed = speed;
 	}
 	public void UpdateStats()
 	{}
 	
 	private float vSpeed = 0;
+	private float landSpeed;
 	private float jumptimer = 1.5f;
  	private float gravity = 1f;
 	void Update(){ }
@@ -50,6 +52,8 @@ public class playerControl : MonoBehaviour {
 			dir.y = 2;
 			jumptimer -= Time.deltaTime;
 		} else {
+			// On the ground the fall starts over, so it builds up only while in the air.
+			if (controller.isGrounded) vSpeed = 0;
 			vSpeed -= gravity*Time.deltaTime;
 			dir.y = vSpeed;
 			jumptimer = 0.5f;
@@ -71,14 +75,14 @@ public class playerControl : MonoBehaviour {
 	void OnTriggerEnter(Collider col)
 	{
 		if (col.gameObject.tag == "Water") {
-			// Water sets speed to 0.3. Leaving sets it to 1, not back to the inspector value.
+			// Water sets speed to 0.3. Leaving sets it back to the speed it had at Start.
 			speed = 0.3f;
 		}
 	}
 	void OnTriggerExit(Collider col)
 	{
 		if (col.gameObject.tag == "Water") {
-			speed = 1;
+			speed = landSpeed;
 		}
 	}
 	

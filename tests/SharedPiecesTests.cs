@@ -83,6 +83,19 @@ public class OnFootTests : SceneKit
         walker.transform.position = new Vector3(0, 0, 100);
         Host.Run(0.1f);
         Assert.Equal(0.3f, walker.speed);
+        walker.transform.position = Vector3.zero;
+        Host.Axis("Vertical", 0);
+        Host.Run(0.1f);
+        Assert.Equal(10f, walker.speed);
+        GameObject ground = Go("ground");
+        ground.transform.position = new Vector3(0, -50.4f, 0);
+        Sphere(ground, 50);
+        Open();
+        Host.Run(3f);
+        y = walker.transform.position.y;
+        ground.SetActive(false);
+        Host.Run(0.1f);
+        Assert.True(walker.transform.position.y > y - 0.05f);
 
         Screen.width = 1000;
         var pad = Make<Joy>("joy");

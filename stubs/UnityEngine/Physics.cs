@@ -1,6 +1,6 @@
 // Stand-in for Unity's physics and navigation, plainly: sphere colliders with trigger and collision
 // messages, ray casts, rigid bodies that move by their velocity (no gravity), NavMeshAgent that
-// walks straight to its destination, and CharacterController.Move.
+// walks straight to its destination, and CharacterController.Move, which solid colliders hold up.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -42,7 +42,7 @@ namespace UnityEngine
         public const int DefaultRaycastLayers = ~0;
         static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
 
-        static IEnumerable<Collider> Colliders() =>
+        internal static IEnumerable<Collider> Colliders() =>
             Engine.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<Collider>()).Where(c => c.enabled);
 
         internal static void Reset() => touching.Clear();
@@ -174,6 +174,15 @@ namespace UnityEngine
 
     public class CharacterController : Collider
     {
-        public void Move(Vector3 motion) => transform.position += motion;
+        public bool isGrounded { get; private set; }
+
+        /// <summary>Moves the transform; a downward move into a solid collider keeps its height, grounded.</summary>
+        public void Move(Vector3 motion)
+        {
+            transform.position += motion;
+            isGrounded = motion.y < 0 && Physics.Colliders().Any(c => !c.isTrigger && c.gameObject != gameObject
+                && (c.transform.position - transform.position).magnitude <= c.Radius + Radius);
+            if (isGrounded) transform.position -= new Vector3(0, motion.y, 0);
+        }
     }
 }
