@@ -314,14 +314,15 @@ public class Control : MonoBehaviour
     }
 
     /// <summary>
-    /// Enables lvlprogress random fires and adds time for each; the same fire can be drawn twice,
-    /// which gives its time twice.
+    /// Enables lvlprogress random fires and adds time for each; a fire already burning is drawn
+    /// again while the level has enough fires, so each one needed is a different fire.
     /// </summary>
     void newmiss() //при миссии в игре делаем случайное ВКЛЮЧЕНИЯ объектов на игровом поле
     {
         for (int i = 0; i < lvlprogress; i++)
         {
-            currmiss = missions[Random.Range(0, missions.Length)].gameObject;
+            do currmiss = missions[Random.Range(0, missions.Length)].gameObject;
+            while (currmiss.transform.parent.gameObject.activeSelf && lvlprogress <= missions.Length);
             currmiss.transform.parent.gameObject.SetActive(true);
             time += (Player.transform.position - currmiss.transform.position).magnitude / 2 + lvlcount * 6;
         }

@@ -26,12 +26,12 @@ public class Move_player : MonoBehaviour
   private void Start()
   {
     this.joystart = new Vector2(this.joy1.position.x, this.joy1.position.y);
-    // viewstart points at the same Transform as view, so the next three lines write it onto itself
-    // and the reset below aims at view's live rotation.
-    this.viewstart = this.view.transform;
+    // viewstart is a copy of view's start pose, world rotation last, so the reset below aims at the
+    // rotation view had at start.
+    this.viewstart = new GameObject("viewstart").transform;
     this.viewstart.position = this.view.transform.position;
-    this.viewstart.rotation = this.view.transform.rotation;
     this.viewstart.localRotation = this.view.transform.localRotation;
+    this.viewstart.rotation = this.view.transform.rotation;
   }
 
   public void waterbutton(bool fire)
@@ -41,8 +41,7 @@ public class Move_player : MonoBehaviour
 
   private void Update()
   {
-        // The timer runs in both Update and FixedUpdate, so the drain interval is shorter than one
-        // second of play.
+        // The timer runs here only, so the drain comes once a second of play and not while paused.
         if (!this.control.Pause)
             this.timer += Time.deltaTime;
   }
@@ -56,7 +55,6 @@ public class Move_player : MonoBehaviour
     float y = (this.joy1.position.y - this.joystart.y) / 100f;
     if ((double) this.control.waterbarcurrent > 0.0)
       this.fx_water.SetActive(this.water);
-    this.timer += Time.deltaTime;
     // Each tick of the timer drains 10 water while spraying; at 0 the spray is forced off.
     if (this.water && (double) this.timer >= 1.0)
     {

@@ -51,6 +51,34 @@ public class FireTruckTests : SceneKit
     }
 
     [Fact]
+    public void ALevelThatNeedsTwoFiresLightsTwoDifferentOnes()
+    {
+        Play(new Vector3(0, 0, 10), new Vector3(0, 0, 8));
+        c.lvlcount = 4;
+        Random.InitState(1); // from here, level 5 would draw the same fire twice
+        c.button_ugon();
+        level.cannon.waterbutton(true);
+        Host.Run(6f);
+        Assert.Equal(5, c.lvlcount);
+        Assert.All(level.fires, f => Assert.True(f.transform.parent.gameObject.activeSelf));
+        Assert.Equal("Fire: 0/2", c.firetext.text);
+    }
+
+    [Fact]
+    public void AReleasedJoystickTurnsTheCannonBackToWhereItFacedAtStart()
+    {
+        Play(new Vector3(0, 0, 10));
+        c.button_ugon();
+        Vector3 rest = level.cannon.joy1.position;
+        level.cannon.joy1.position = rest + new Vector3(2000, 0, 0);
+        Host.Run(1f);
+        Assert.True(Vector3.Angle(Vector3.forward, level.cannon.transform.forward) > 20);
+        level.cannon.joy1.position = rest;
+        Host.Run(3f);
+        Assert.True(Vector3.Angle(Vector3.forward, level.cannon.transform.forward) < 5);
+    }
+
+    [Fact]
     public void TimeOutPausesStopsTheTruckAndShowsTheEndMenu()
     {
         Play(new Vector3(0, 0, 10));
