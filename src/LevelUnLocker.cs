@@ -11,9 +11,9 @@ public class LevelUnLocker : MonoBehaviour {
 	public void LevelUnLock(){
 		string cLevel=Application.loadedLevelName;
 		int lastOpenLevelIndex=PlayerPrefs.GetInt("LS");
-		// Game1 and Game2 set LS to 2 outright instead of raising the saved value.
-		if (cLevel=="Game1"){lastOpenLevelIndex=2;}
-		if (cLevel=="Game2"){lastOpenLevelIndex=2;}		
+		// Game1 and Game2 raise LS to 2; a higher saved value stays.
+		if (cLevel=="Game1" && lastOpenLevelIndex<2){lastOpenLevelIndex=2;}
+		if (cLevel=="Game2" && lastOpenLevelIndex<2){lastOpenLevelIndex=2;}		
 		PlayerPrefs.SetInt("LS",lastOpenLevelIndex);
 		startTimer=true;
 	}

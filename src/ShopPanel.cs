@@ -50,8 +50,8 @@ public class ShopPanel : MonoBehaviour {
 		}
 	}
 	void Update () {
-		// The button dims at level 100 or when score is under 100.
-		if (ind >= 100 || PlayerPrefs.GetInt ("score") < 100) {
+		// The button dims at level 100 or when score is under the price: 100, or 200 for brakes.
+		if (ind >= 100 || PlayerPrefs.GetInt ("score") < (type == 2 ? 200 : 100)) {
 			btnBuy.GetComponent<Image> ().color = new Color(1,1,1,0.333f);
 		} else {
 			btnBuy.GetComponent<Image> ().color = new Color(1,1,1,1);

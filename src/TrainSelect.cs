@@ -40,6 +40,7 @@ public class TrainSelect : MonoBehaviour {
         // buybutton are indexed by the same i.
         cost = new float[3];
         trainmass = new int[4];
+        indexTrain = Global.TrainSelect;
         // In Menu3 the data is only loaded when Next, Prev or a purchase calls play().
         if (Application.loadedLevelName != "Menu3")
         {
@@ -64,8 +65,8 @@ public class TrainSelect : MonoBehaviour {
         LoadData();
         for (int i = 0; i < sliders.Length; i++)
         {
-            // Each call adds another listener, so after several calls ValueChangeCheck runs more
-            // than once per change.
+            // Each call replaces the listener, so ValueChangeCheck runs once per change.
+            sliders[i].onValueChanged.RemoveAllListeners();
             sliders[i].onValueChanged.AddListener(delegate { ValueChangeCheck(); });
         }
         // title has to have no more entries than trainmass (4).
@@ -196,9 +197,9 @@ public class TrainSelect : MonoBehaviour {
             float a = 0;
             if (sliders[i].value - PlayerPrefs.GetFloat(("Svalue" + Global.TrainSelect + i), 0) != 0)
             {
-                // The price counts every level from 1 up to the slider value, not just the new
-                // ones: a value of 3 costs 250 + 500 + 750 = 1500.
-                for (float j = 1; j <= sliders[i].value; j++)
+                // The price counts the levels above the bought one up to the slider value: from 0,
+                // a value of 3 costs 250 + 500 + 750 = 1500; from 2 it costs 750.
+                for (float j = PlayerPrefs.GetFloat(("Svalue" + Global.TrainSelect + i), 0) + 1; j <= sliders[i].value; j++)
                 {
                     a += j * 250;
                 }

@@ -80,6 +80,22 @@ public class TrainMenuTests : TrainKit
     }
 
     [Fact]
+    public void NextAndPrevStepFromTheTrainChosenBefore()
+    {
+        BuildMenu(0);
+        Global.TrainSelect = 2;
+        Open();
+        Host.Frame();
+        picker.Prev();
+        Assert.Equal(1, Global.TrainSelect);
+        Assert.True(picker.trains[1].activeSelf && !picker.trains[2].activeSelf);
+        picker.Next();
+        picker.Next();
+        Assert.Equal(3, Global.TrainSelect);
+        Assert.False(picker.buttonNext.activeSelf);
+    }
+
+    [Fact]
     public void BackOnlyActsInMenu3()
     {
         Host.Load("Menu2");
@@ -103,7 +119,7 @@ public class TrainMenuTests : TrainKit
 public class TrainUpgradeTests : TrainKit
 {
     [Fact]
-    public void SlidersStayAtTheBoughtLevelAndPriceEveryLevelUpToTheirValue()
+    public void SlidersStayAtTheBoughtLevelAndPriceEveryLevelAboveItUpToTheirValue()
     {
         PlayerPrefs.SetFloat("Svalue01", 2);
         BuildMenu(2000);
@@ -120,6 +136,8 @@ public class TrainUpgradeTests : TrainKit
         Assert.Equal(500, PlayerPrefs.GetInt("score"));
         Assert.Equal(3f, PlayerPrefs.GetFloat("Svalue00"));
         Assert.False(picker.buybutton[0].activeSelf);
+        picker.sliders[1].value = 3;
+        Assert.Equal(750f, picker.cost[1]);
         picker.sliders[2].value = 2;
         events.EventDown("BUYs3");
         Assert.Equal(500, PlayerPrefs.GetInt("score"));
@@ -166,6 +184,9 @@ public class LevelFinishTests : SceneKit
         Time.timeScale = 0.5f;
         unlocker.LevelUnLock();
         Assert.Equal(2, PlayerPrefs.GetInt("LS"));
+        PlayerPrefs.SetInt("LS", 5);
+        unlocker.LevelUnLock();
+        Assert.Equal(5, PlayerPrefs.GetInt("LS"));
         Host.Run(119 / 60f);
         Assert.Equal("Game1", Application.loadedLevelName);
         Host.Run(2 / 60f);
