@@ -357,7 +357,7 @@ public class Control : MonoBehaviour
             if (timeradd > 0)
             {
                 timeradd -= Time.deltaTime;
-                scoretext2.color = new Color(1, 1, 1, timeradd * 1);
+                scoretext2.color = new Color(1, 1, 1, timeradd);
             }
             else
             {
@@ -399,7 +399,6 @@ public class Control : MonoBehaviour
             {
                 t = ((int)time / 60).ToString() + ":" + ((int)time % 60).ToString();
             }
-            timer.text = "Time: " + t;
             timer.text = "Time: " + t;
             UpdateGUI();
 

@@ -53,33 +53,33 @@ public class Move_player : MonoBehaviour
     // 100 pixels of stick movement gives one unit of input.
     float x = (this.joy1.position.x - this.joystart.x) / 100f;
     float y = (this.joy1.position.y - this.joystart.y) / 100f;
-    if ((double) this.control.waterbarcurrent > 0.0)
+    if (this.control.waterbarcurrent > 0f)
       this.fx_water.SetActive(this.water);
     // Each tick of the timer drains 10 water while spraying; at 0 the spray is forced off.
-    if (this.water && (double) this.timer >= 1.0)
+    if (this.water && this.timer >= 1f)
     {
       this.control.waterbarcurrent -= 10f;
       this.timer = 0f;
     }
-    if ((double) this.control.waterbarcurrent < 0.0)
+    if (this.control.waterbarcurrent < 0f)
     {
       this.control.waterbarcurrent = 0f;
       this.water = false;
       this.fx_water.SetActive(this.water);
     }
     this.joy = new Vector2(x, y);
-    if ((double) this.joy.x == 0.0 && (double) this.joy.y == 0.0)
+    if (this.joy.x == 0f && this.joy.y == 0f)
     {
       this.transform.rotation = Quaternion.Lerp(this.transform.rotation, this.viewstart.rotation, Time.deltaTime);
     }
     else
     {
       // Pitch is held between 15 and 40 degrees; going past either edge snaps back just inside it.
-      if ((double) this.transform.eulerAngles.x >= 15.0 && (double) this.transform.eulerAngles.x <= 40.0)
+      if (this.transform.eulerAngles.x >= 15f && this.transform.eulerAngles.x <= 40f)
         this.transform.Rotate(new Vector3(this.joy.y, this.joy.x, 0.0f) * Time.deltaTime * this.speedRotation);
-      else if ((double) this.transform.eulerAngles.x < 15.0)
+      else if (this.transform.eulerAngles.x < 15f)
         this.transform.eulerAngles = new Vector3(15.01f, this.transform.eulerAngles.y, 0.0f);
-      else if ((double) this.transform.eulerAngles.x > 40.0)
+      else if (this.transform.eulerAngles.x > 40f)
         this.transform.eulerAngles = new Vector3(39.9f, this.transform.eulerAngles.y, 0.0f);
       // Roll is cleared each step so combined yaw and pitch cannot tilt the view.
       this.transform.eulerAngles = new Vector3(this.transform.eulerAngles.x, this.transform.eulerAngles.y, 0.0f);

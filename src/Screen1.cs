@@ -17,7 +17,6 @@ public class Screen1 : MonoBehaviour {
 
     void Start()
     {
-        GameObject Mg = null;
     }
 
     void LateUpdate()

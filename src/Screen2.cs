@@ -23,22 +23,20 @@ public class Screen2 : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
         rot = 90f;
-        GameObject Mg = null;
       // Stops the gameplay music and starts the intro music only when none is running yet, so
       // returning to this scene does not stack copies.
-      Mg = GameObject.Find("Music_play");
-      if (Mg != null)
+      GameObject music = GameObject.Find("Music_play");
+      if (music != null)
       {
-          Destroy(Mg.gameObject);
-          Mg = null;
+          Destroy(music);
       }
-      Mg = GameObject.Find("Music_intro");
-     if (Mg == null)
+      music = GameObject.Find("Music_intro");
+     if (music == null)
      {
-         Mg = (GameObject)Instantiate(Resources.Load("Music_intro", typeof(GameObject)));
-         Mg.transform.position = Vector3.zero;
+         music = (GameObject)Instantiate(Resources.Load("Music_intro", typeof(GameObject)));
+         music.transform.position = Vector3.zero;
          // The object is renamed so GameObject.Find can find it again by name on later visits.
-         Mg.name = "Music_intro";
+         music.name = "Music_intro";
      }
 	}
 
@@ -63,7 +61,7 @@ public class Screen2 : MonoBehaviour {
             else
             {
                 car[j].SetActive(false);
-            };
+            }
         }
     }
 	// Update is called once per frame
@@ -106,7 +104,7 @@ public class Screen2 : MonoBehaviour {
             if (play.activeSelf)
             {
                 play.SetActive(false);
-            };
+            }
             if (!car_lock.activeSelf)
             {
                 car_lock.SetActive(true);

@@ -42,7 +42,7 @@ public class firebar : MonoBehaviour
 		{
 			damage = true;
 			firehealth.SetActive(true);
-			// The bar shows health relative to maxhealth, which is fixed at Start.
+			// The bar shows health relative to maxhealth, which is fixed in OnEnable.
 			cc.life_bar.transform.localScale = new Vector3(health / maxhealth, 0.5f, 1);
 		}
 	}
