@@ -4,21 +4,21 @@ public class Car_detected : MonoBehaviour {
 	
 	public GameObject ugon;
 	
-	int i;
+	int contacts;
 	public Control control;
 	void Start () {
-		i = 0;
+		contacts = 0;
 	}
 	/// <summary>
-	/// i counts the Car_player contacts seen since the last physics step. The prompt hides once a
-	/// step passes with none, then the count resets.
+	/// contacts counts the Car_player contacts seen since the last physics step. The prompt hides
+	/// once a step passes with none, then the count resets.
 	/// </summary>
 	void FixedUpdate() 
 	{
-		if (i == 0) {
+		if (contacts == 0) {
 			ugon.SetActive(false);
 		}
-		i = 0;
+		contacts = 0;
 	}
 	void OnTriggerStay(Collider other) {
 		
@@ -29,21 +29,21 @@ public class Car_detected : MonoBehaviour {
 				{
 					ugon.SetActive(true);
 				}
-				Cameras camers = other.GetComponent<Cameras>();
+				Cameras cameras = other.GetComponent<Cameras>();
 				control.car_transform = other.transform;
 				// Copies five view slots, so both View arrays need at least five entries.
-				control.View[0] = camers.View[0];
-				control.View[1] = camers.View[1];
-				control.View[2] = camers.View[2];
-				control.View[3] = camers.View[3];
-				control.View[4] = camers.View[4];
-				control.name_car = camers.name_car;
-				control.car_body = camers.car_body;
-				control.car_salon = camers.car_salon;
-				i++;
+				control.View[0] = cameras.View[0];
+				control.View[1] = cameras.View[1];
+				control.View[2] = cameras.View[2];
+				control.View[3] = cameras.View[3];
+				control.View[4] = cameras.View[4];
+				control.name_car = cameras.name_car;
+				control.car_body = cameras.car_body;
+				control.car_salon = cameras.car_salon;
+				contacts++;
 			}
 			// name_car is cleared when no Car_player has been seen this step.
-			if (i == 0) {
+			if (contacts == 0) {
 
 				control.name_car = string.Empty;
 			}

@@ -50,9 +50,9 @@ public class Damage_car : MonoBehaviour
                 // Explodes only once: the end menu being open blocks repeats across frames.
                 if (!control.Replay && !control.Quit && !control.end_menu.activeSelf)
                 {
-                    GameObject gash = (GameObject)Instantiate(Resources.Load("Explosion", typeof(GameObject)));
+                    GameObject explosion = (GameObject)Instantiate(Resources.Load("Explosion", typeof(GameObject)));
 
-                    gash.transform.position = new Vector3(transform.position.x, transform.position.y, transform.position.z);
+                    explosion.transform.position = transform.position;
                     control.Pause = true;
 
                     Time.timeScale = 0f;
@@ -77,9 +77,9 @@ public class Damage_car : MonoBehaviour
         {
             health = 0;
 
-            GameObject gash = (GameObject)Instantiate(Resources.Load("Explosion", typeof(GameObject)));
+            GameObject explosion = (GameObject)Instantiate(Resources.Load("Explosion", typeof(GameObject)));
 
-            gash.transform.position = new Vector3(transform.position.x, transform.position.y, transform.position.z);
+            explosion.transform.position = transform.position;
             
             control.Pause = true;
 
