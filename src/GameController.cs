@@ -1,4 +1,3 @@
-using System;
 using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
@@ -97,7 +96,7 @@ public class GameController : MonoBehaviour
 
     private IEnumerator Mission()
     {
-        yield return (object) new WaitForSeconds(3f);
+        yield return new WaitForSeconds(3f);
         miss.SetActive(false);
     }
 
@@ -244,19 +243,17 @@ public class GameController : MonoBehaviour
 
     public void SetPause(bool on)
     {
-        GameObject[] gameObjectsWithTag1 = GameObject.FindGameObjectsWithTag("Player");
-        foreach (GameObject gameObject in gameObjectsWithTag1)
+        foreach (GameObject unit in GameObject.FindGameObjectsWithTag("Player"))
         {
             // Only living units are toggled, so dead players and bots stay disabled after
             // resuming.
-            if ((UnityEngine.Object)gameObject.GetComponent<Player>() && (double)gameObject.GetComponent<Player>().health > 0.0)
-                gameObject.GetComponent<Player>().SetActive(on);
+            if (unit.GetComponent<Player>() && unit.GetComponent<Player>().health > 0)
+                unit.GetComponent<Player>().SetActive(on);
         }
-        GameObject[] gameObjectsWithTag2 = GameObject.FindGameObjectsWithTag("bot");
-        foreach (GameObject gameObject in gameObjectsWithTag2)
+        foreach (GameObject unit in GameObject.FindGameObjectsWithTag("bot"))
         {
-            if ((UnityEngine.Object)gameObject.GetComponent<Player>() && (double)gameObject.GetComponent<Player>().health > 0.0)
-                gameObject.GetComponent<Player>().SetActive(on);
+            if (unit.GetComponent<Player>() && unit.GetComponent<Player>().health > 0)
+                unit.GetComponent<Player>().SetActive(on);
         }
 
         if (on)
@@ -306,11 +303,11 @@ public class GameController : MonoBehaviour
         {
             if (CanMakeBotinWave())
             {
-                int f = UnityEngine.Random.Range(0, 360);
+                int f = Random.Range(0, 360);
                 // f counts degrees but Mathf.Cos takes radians, so f only picks a random point on
                 // the circle of this radius.
-                Vector3 vector3 = new Vector3(radius * Mathf.Cos((float) f), 0.0f, radius * Mathf.Sin((float) f));
-                UnityEngine.Object.Instantiate((UnityEngine.Object) bot[UnityEngine.Random.Range(0, bot.Length)], player.position + vector3, Quaternion.Euler(new Vector3(0.0f, (float) UnityEngine.Random.Range(0, 360), 0.0f)));
+                Vector3 offset = new Vector3(radius * Mathf.Cos(f), 0f, radius * Mathf.Sin(f));
+                Instantiate(bot[Random.Range(0, bot.Length)], player.position + offset, Quaternion.Euler(new Vector3(0f, Random.Range(0, 360), 0f)));
             }
         }
     }
@@ -319,15 +316,15 @@ public class GameController : MonoBehaviour
     {
         if (CanMakeBot())
         {
-            int f = UnityEngine.Random.Range(0, 360);
+            int f = Random.Range(0, 360);
             // Adding radius/2 on both axes moves the circle's centre off the player, so spawns
             // lean towards +x/+z.
-            Vector3 vector3 = new Vector3(radius * Mathf.Cos((float) f) + radius / 2f, 0.0f, radius * Mathf.Sin((float) f) + radius / 2f);
+            Vector3 offset = new Vector3(radius * Mathf.Cos(f) + radius / 2f, 0f, radius * Mathf.Sin(f) + radius / 2f);
             // Above status 4 any bot prefab may spawn; otherwise only bot[0].
             if (cc.status > 4)
-                UnityEngine.Object.Instantiate((UnityEngine.Object) bot[UnityEngine.Random.Range(0, bot.Length)], player.position + vector3, Quaternion.Euler(new Vector3(0.0f, (float) UnityEngine.Random.Range(0, 360), 0.0f)));
+                Instantiate(bot[Random.Range(0, bot.Length)], player.position + offset, Quaternion.Euler(new Vector3(0f, Random.Range(0, 360), 0f)));
             else
-                UnityEngine.Object.Instantiate((UnityEngine.Object) bot[0], player.position + vector3, Quaternion.Euler(new Vector3(0.0f, (float) UnityEngine.Random.Range(0, 360), 0.0f)));
+                Instantiate(bot[0], player.position + offset, Quaternion.Euler(new Vector3(0f, Random.Range(0, 360), 0f)));
         }
     }
     

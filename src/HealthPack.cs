@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 /// <summary>
@@ -12,13 +11,13 @@ public class HealthPack : MonoBehaviour
   
   private void Start()
   {
-    player = UnityEngine.Object.FindObjectOfType<PlayerController>().gameObject;
+    player = FindObjectOfType<PlayerController>().gameObject;
   }
 
   
   private void OnTriggerEnter(Collider other)
   {
-    if (!(other.tag == "Player"))
+    if (other.tag != "Player")
       return;
     this.NearPlayer();
   }
@@ -26,12 +25,12 @@ public class HealthPack : MonoBehaviour
   private void NearPlayer()
   {
     GameObject.Find("sndHealthPack").GetComponent<AudioSource>().Play();
-    UnityEngine.Object.FindObjectOfType<fader>().StartFadeGreen();
+    FindObjectOfType<fader>().StartFadeGreen();
     // The heal goes to the object found in Start, not to the collider that entered.
     this.player.GetComponent<Player>().health += this.addH;
     // Caps health at 2000 no matter how large addH is.
-    if ((double) this.player.GetComponent<Player>().health > 2000.0)
+    if (this.player.GetComponent<Player>().health > 2000f)
       this.player.GetComponent<Player>().health = 2000f;
-    UnityEngine.Object.Destroy((UnityEngine.Object) this.gameObject);
+    Destroy(this.gameObject);
   }
 }

@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 /// <summary>
@@ -18,9 +17,9 @@ public class InitScene : MonoBehaviour
     // Clamps an out-of-range saved location to the last entry; a negative value is not clamped.
     if (this.location >= this.locationData.Length)
       this.location = this.locationData.Length - 1;
-    UnityEngine.Object.Instantiate<GameObject>(this.locationData[this.location].levelPrefab);
+    Instantiate(this.locationData[this.location].levelPrefab);
     // A location without a skybox keeps the scene's current one.
-    if (!((UnityEngine.Object) this.locationData[this.location].skybox != (UnityEngine.Object) null))
+    if (this.locationData[this.location].skybox == null)
       return;
     RenderSettings.skybox = this.locationData[this.location].skybox;
   }
