@@ -138,7 +138,7 @@ public class BotController : MonoBehaviour
 								Quaternion.Euler (new Vector3 (0, delta, 0));
 								if (Random.Range (0, 5) == 1) {
 									// Jitters the aim by up to half a unit on each axis.
-									weapons.ArtTo (player.position 
+									weapons.AimAt (player.position 
 									+ new Vector3 (
 										Random.Range (-0.5f, 0.5f),
 										Random.Range (-0.5f, 0.5f),
@@ -230,7 +230,7 @@ public class BotController : MonoBehaviour
 
 		// The ragdoll takes this bot's material, so the corpse matches the live bot.
 		GameObject _ragdoll = (GameObject)Instantiate (BotRagDoll,transform.position,Quaternion.Euler (new Vector3 (Random.Range (-5f, 5f), 180, Random.Range (-5f, 5f))));
-        _ragdoll.GetComponent<MaterialChanger>().ChandeMaterial(meshObj.material);
+        _ragdoll.GetComponent<MaterialChanger>().ChangeMaterial(meshObj.material);
     }
 	/// <summary>
 	/// Rewards the kill, drops a medkit 1 time in 10 and always drops a coin. A normal bot gives 10

@@ -49,7 +49,7 @@ public class Death_man : MonoBehaviour
         ai_Man.res_Man.man[ai_Man.i] = 0;
 
         GameObject rag = Instantiate(BotRagDoll, transform.position, Quaternion.Euler(new Vector3(Random.Range(-5f, 5f), 180f, Random.Range(-5f, 5f))));
-        rag.GetComponent<MaterialChanger>().ChandeMaterial(meshObj.material);
+        rag.GetComponent<MaterialChanger>().ChangeMaterial(meshObj.material);
         Destroy(man);
     }
 

@@ -4,7 +4,7 @@ public class MaterialChanger : MonoBehaviour
 {
   public SkinnedMeshRenderer meshObj;
 
-  public void ChandeMaterial(Material mat)
+  public void ChangeMaterial(Material mat)
   {
     // Setting .material gives this renderer its own material instance instead of the shared one.
     this.meshObj.material = mat;

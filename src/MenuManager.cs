@@ -53,21 +53,21 @@ public class MenuManager : MonoBehaviour
     {
         if (PlayerPrefs.GetInt("levels", 0) == 1)
         {
-            SelectMenu(2);
+            SelectMenu(levelsSelector);
             UpdateLvlBtn();
 
             PlayerPrefs.SetInt("levels", 0);
         }
         else
-            SelectMenu(0);
+            SelectMenu(mainMenuSelector);
     }
   }
 
   private void SelectMenu(int i)
   {
-        this.LevelMenu.gameObject.SetActive(i == 2);
-        this.LocationsMenu.gameObject.SetActive(i == 1);
-        this.MainMenu.gameObject.SetActive(i == 0);
+        this.LevelMenu.gameObject.SetActive(i == levelsSelector);
+        this.LocationsMenu.gameObject.SetActive(i == locationsSelector);
+        this.MainMenu.gameObject.SetActive(i == mainMenuSelector);
     }
 
   public void NextPage(int i)
@@ -122,7 +122,7 @@ public class MenuManager : MonoBehaviour
       this.LoadSurvival();
     else
     {
-      this.SelectMenu(2);
+      this.SelectMenu(levelsSelector);
       this.UpdateLvlBtn();
     }
   }
@@ -148,7 +148,7 @@ public class MenuManager : MonoBehaviour
     this.playerInfo.LevelsCurrent[location] = levelID;
     this.SavePlayerData();
     this.textLoading.SetActive(true);
-    Debug.Log((object) ("Loading level " + levelID.ToString() + " in location " + location.ToString()));
+    Debug.Log("Loading level " + levelID.ToString() + " in location " + location.ToString());
     // Scene 1 in the build settings is the play scene, and it reads "LevelCurrent"+location.
     Application.LoadLevel(1);
     LANRIDORFlurry.Instance.pSetEventKeyVal("Tap Play Game", "Level"+levelID);
@@ -162,7 +162,7 @@ public class MenuManager : MonoBehaviour
   public void LoadSurvival()
   {
     int location = this.playerInfo.Location;
-    Debug.Log((object) "SURVIVAL MODE ACTIVATED");
+    Debug.Log("SURVIVAL MODE ACTIVATED");
     // Level 20 is the value this menu stores to start survival mode.
     this.playerInfo.LevelsCurrent[location] = 20;
     this.SavePlayerData();
@@ -191,15 +191,15 @@ public class MenuManager : MonoBehaviour
       }
       else
       {
-        int num = 0;
+        int starCount = 0;
         // Stars are stored per level under "lvl"+location+"_"+number, counting levels from 1;
         // index 2 in location 0 reads "lvl0_3".
-        string str = "lvl" + location + "_" + (index + 1);
-        if (PlayerPrefs.HasKey(str))
-          num = PlayerPrefs.GetInt(str);
+        string starKey = "lvl" + location + "_" + (index + 1);
+        if (PlayerPrefs.HasKey(starKey))
+          starCount = PlayerPrefs.GetInt(starKey);
         // Star counts outside 0..3 leave the old sprite in place.
-        if (num >= 0 && num < 4)
-          this.lvlButtons[index].transform.FindChild("Image").GetComponent<Image>().sprite = this.star[num];
+        if (starCount >= 0 && starCount < 4)
+          this.lvlButtons[index].transform.FindChild("Image").GetComponent<Image>().sprite = this.star[starCount];
         this.lvlButtons[index].transform.FindChild("Text").gameObject.SetActive(true);
         this.lvlButtons[index].GetComponent<Image>().sprite = this.unlocked;
       }
@@ -232,17 +232,17 @@ public class MenuManager : MonoBehaviour
             }
             else
       {
-        int num = 0;
-                string str = "lvl" + location + "_" + (index + 1);
-        if (PlayerPrefs.HasKey(str))
-          num = PlayerPrefs.GetInt(str);
+        int starCount = 0;
+                string starKey = "lvl" + location + "_" + (index + 1);
+        if (PlayerPrefs.HasKey(starKey))
+          starCount = PlayerPrefs.GetInt(starKey);
         // A star count of 2 fills the first two stars with star[1] and leaves the rest star[0];
         // counts outside 0..3 keep the star images as they were.
-        if (num >= 0 && num < 4)
+        if (starCount >= 0 && starCount < 4)
         {
             for (int i = 0; i < lvlBtns[index].stars.Length; i++)
             {
-                if (i < num)
+                if (i < starCount)
                 {
                     lvlBtns[index].stars[i].enabled = true;
                     lvlBtns[index].stars[i].sprite = star[1];

@@ -298,7 +298,7 @@ public class Weapon : MonoBehaviour
 				if (sanar.enemy.Count > 0)
 
 				{
-					target = closedobj(sanar.enemy, sanar.gameObject).transform;
+					target = closestobj(sanar.enemy, sanar.gameObject).transform;
 
 					direction = -gameObject.transform.position + target.position;
 					direction.Normalize();
@@ -431,13 +431,13 @@ public class Weapon : MonoBehaviour
 	/// Returns the non-null entry nearest to target, with its squared distance under 10000 (a range
 	/// of 100). If none qualifies, it returns a random entry, which may be null.
 	/// </summary>
-	GameObject closedobj(List<GameObject> obj, GameObject target)
+	GameObject closestobj(List<GameObject> obj, GameObject target)
 	{
 		float minP = 10000f;
 
 		if (obj.Count > 0)
 		{
-			GameObject closed = obj[Random.Range(0,obj.Count)]; 
+			GameObject closest = obj[Random.Range(0,obj.Count)]; 
 
 			for (int i = 0; i < obj.Count; i++)
 			{
@@ -448,12 +448,12 @@ public class Weapon : MonoBehaviour
 					if ((target.transform.position - obj[i].transform.position).sqrMagnitude < minP)
 					{
 						minP = (target.transform.position - obj[i].transform.position).sqrMagnitude;
-						closed = obj[i];
+						closest = obj[i];
 					}
 				}
 			}
 
-			return closed;
+			return closest;
 		}
 		else return null;
 	}

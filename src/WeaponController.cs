@@ -59,7 +59,7 @@ public class WeaponController : MonoBehaviour
 	/// <summary>
 	/// Aims the arm at the point but clears the roll, so the weapon stays upright.
 	/// </summary>
-	public void ArtTo(Vector3 _v)
+	public void AimAt(Vector3 _v)
 	{
 		arm.LookAt(_v);
 		

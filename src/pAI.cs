@@ -117,7 +117,7 @@ public class pAI : MonoBehaviour
         // Int Random.Range excludes the top: a reward of 10 gives 6 to 9.
         pl.scores += Random.Range(reward/2+1,reward);
         GameObject gg = Instantiate(ragdoll, transform.position, Quaternion.identity) as GameObject;
-        gg.GetComponent<MaterialChanger>().ChandeMaterial(render.material);
+        gg.GetComponent<MaterialChanger>().ChangeMaterial(render.material);
 
         if (isBos)
         {
