@@ -47,7 +47,7 @@ public class Ai_Car : MonoBehaviour {
 		if (other.name == "point_car") {
 			Point_car point = other.GetComponent<Point_car> ();
 			int next_number = Random.Range (0, point.next.Length);
-			target = new Vector3 (point.next[next_number].transform.position.x, point.next[next_number].transform.position.y, point.next[next_number].transform.position.z);
+			target = point.next[next_number].transform.position;
 			target2 = target;
 			agent.SetDestination (target2);
 		}

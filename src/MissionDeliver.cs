@@ -1,4 +1,3 @@
-using System;
 using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
@@ -30,21 +29,21 @@ public class MissionDeliver : MonoBehaviour
     this._t += Time.deltaTime;
     // Pulses the marker: grows for 0.5 s, then shrinks, and resets after 1 s, so the size drifts
     // by frame rate.
-    if ((double) this._t < 0.5)
+    if (this._t < 0.5f)
       this.gameObject.transform.localScale += this.gameObject.transform.localScale * 0.001f;
-    else if ((double) this._t > 0.5)
+    else if (this._t > 0.5f)
       this.gameObject.transform.localScale -= this.gameObject.transform.localScale * 0.001f;
-    if ((double) this._t <= 1.0)
+    if (this._t <= 1f)
       return;
     this._t = 0f;
   }
 
   private IEnumerator Mission()
   {
-    yield return (object) new WaitForSeconds(3f);
+    yield return new WaitForSeconds(3f);
     this.miss.enabled = false;
         
-      UnityEngine.Object.Destroy((UnityEngine.Object) this.gameObject);
+      Destroy(this.gameObject);
   }
 
   private void OnTriggerEnter(Collider other)
@@ -53,7 +52,7 @@ public class MissionDeliver : MonoBehaviour
     {
       this.cc.mission = true;
       // Random.Range with ints leaves out the maximum, so status is 2, 3 or 4.
-      this.cc.status = UnityEngine.Random.Range(2, 5);
+      this.cc.status = Random.Range(2, 5);
       this.miss.enabled = true;
       this.miss.text = "Find and stoll one van ";
       this.StartCoroutine("Mission");
@@ -65,16 +64,16 @@ public class MissionDeliver : MonoBehaviour
       this.arrow.GetComponent<arrow>().enabled = true;
       // The arrow points at a random Damage_car's position taken now; if the car moves later, the
       // arrow does not follow.
-      this.arrow.GetComponent<arrow>().target = this.cars[UnityEngine.Random.Range(0, this.cars.Length)].gameObject.transform.position;
+      this.arrow.GetComponent<arrow>().target = this.cars[Random.Range(0, this.cars.Length)].gameObject.transform.position;
     }
     // Delivery counts only when an object named "suv_wh" enters, checked by name.
-    if (!(other.name == "suv_wh"))
+    if (other.name != "suv_wh")
       return;
     this.cc.mission = false;
     this.cc.status = 0;
     this.cc.aggression = 0;
     this.pc.money += 1000;
-    UnityEngine.Object.Destroy((UnityEngine.Object) this.gameObject);
+    Destroy(this.gameObject);
     // Destroy happens at the end of the frame, so the parent is still there for ShowAll.
     this.gameObject.transform.parent.GetComponent<missioncontroller>().ShowAll();
   }

@@ -1,4 +1,3 @@
-using System;
 using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
@@ -23,20 +22,20 @@ public class MissionSurvive : MonoBehaviour
   private void Update()
   {
     this._t += Time.deltaTime;
-    if ((double) this._t < 0.5)
+    if (this._t < 0.5f)
       this.gameObject.transform.localScale += this.gameObject.transform.localScale * 0.001f;
-    else if ((double) this._t > 0.5)
+    else if (this._t > 0.5f)
       this.gameObject.transform.localScale -= this.gameObject.transform.localScale * 0.001f;
-    if ((double) this._t <= 1.0)
+    if (this._t <= 1f)
       return;
     this._t = 0f;
   }
 
   private IEnumerator Mission()
   {
-        yield return (object) new WaitForSeconds(3f);
+        yield return new WaitForSeconds(3f);
     this.miss.enabled = false;
-    UnityEngine.Object.Destroy((UnityEngine.Object) this.gameObject);
+    Destroy(this.gameObject);
   }
 
   private void OnDestroy()
@@ -45,13 +44,13 @@ public class MissionSurvive : MonoBehaviour
 
   private void OnTriggerEnter(Collider other)
   {
-    if (!(other.name == "FPSController"))
+    if (other.name != "FPSController")
       return;
     this.cc.mission = true;
-    this.cc.status = UnityEngine.Random.Range(2, 5);
+    this.cc.status = Random.Range(2, 5);
     this.pc.missionFlag_Timer = true;
     // Integer Range leaves out 180, so the timer is 40..179.
-    this.pc.mission_Timer = UnityEngine.Random.Range(40, 180);
+    this.pc.mission_Timer = Random.Range(40, 180);
     this.miss.enabled = true;
     this.miss.text = "Survive in " + this.pc.mission_Timer.ToString();
     other.GetComponent<PlayerController>().UpdMissionGUI();
