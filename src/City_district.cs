@@ -13,8 +13,8 @@ public class City_district : MonoBehaviour {
 	/// </summary>
 	void Update() {
 		for (int i = 0; i < district.Length; i++) {
-			Vector3 transform = district[i].transform.position - this.transform.position;
-			float dist = transform.magnitude;
+			Vector3 offset = district[i].transform.position - this.transform.position;
+			float dist = offset.magnitude;
 			if (dist < 100) {
 				if (!district[i].activeSelf)
 				{

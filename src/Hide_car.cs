@@ -12,9 +12,9 @@ public class Hide_car : MonoBehaviour
   {
     for (int index = 0; index < this.car.Length; ++index)
     {
-      Vector3 vector3 = this.car[index].transform.position - this.transform.position;
+      Vector3 offset = this.car[index].transform.position - this.transform.position;
       // Uses the full 3D distance, so height counts too.
-      if ((double) vector3.magnitude < 100.0)
+      if (offset.magnitude < 100f)
       {
         if (!this.car[index].activeSelf)
           this.car[index].SetActive(true);

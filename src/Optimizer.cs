@@ -12,7 +12,7 @@ public class Optimizer : MonoBehaviour
   private int x;
   private float d;
   private float dx;
-  private float dy;
+  private float dz;
 
 
   private void Awake()
@@ -29,11 +29,11 @@ public class Optimizer : MonoBehaviour
       if (this.x >= this.gos.Length)
         this.x = 0;
       this.dx = this.transform.position.x - this.gos[this.x].transform.position.x;
-      this.dy = this.transform.position.z - this.gos[this.x].transform.position.z;
+      this.dz = this.transform.position.z - this.gos[this.x].transform.position.z;
       // This is the squared distance on the XZ plane, so dist must be the squared range: 10000 for
       // 100 units.
-      this.d = (float) ((double) this.dx * (double) this.dx + (double) this.dy * (double) this.dy);
-      if ((double) this.d < (double) this.dist)
+      this.d = this.dx * this.dx + this.dz * this.dz;
+      if (this.d < this.dist)
       {
         if (!this.gos[this.x].activeSelf)
           this.gos[this.x].SetActive(true);

@@ -72,10 +72,10 @@ public class Res_Car : MonoBehaviour {
 					{
 						// The roll gives 1 to 13, and capping at 11 makes Car_Ai11 three times as
 						// likely as the others.
-						int sdfsdf = (int)Mathf.Round(Random.Range(1,14));
-						if(sdfsdf>11)
-							sdfsdf=11;
-					GameObject car = (GameObject)Instantiate( Resources.Load("Car/Car_Ai"+sdfsdf, typeof(GameObject)));
+						int model = Random.Range(1,14);
+						if(model>11)
+							model=11;
+					GameObject car = (GameObject)Instantiate( Resources.Load("Car/Car_Ai"+model, typeof(GameObject)));
 					car.name="Car_player1";
 					car.transform.position=new Vector3(Random.Range(col.transform.position.x-0.5f, col.transform.position.x+0.5f),col.transform.position.y,Random.Range(col.transform.position.z-0.5f, col.transform.position.z+0.5f));
 					car.transform.eulerAngles=new Vector3(0, Random.Range(0f, 360f), 0);

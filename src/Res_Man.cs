@@ -33,8 +33,8 @@ public class Res_Man : MonoBehaviour {
 			if(man[i]==0)
 			{
 				// The upper bound is excluded, so prefabs Ai1 to Ai16 are possible.
-				int sdfsdf = (int)Mathf.Round(Random.Range(1,17));
-				GameObject ai = (GameObject)Instantiate( Resources.Load("Man/Ai"+sdfsdf, typeof(GameObject)));
+				int model = Random.Range(1,17);
+				GameObject ai = (GameObject)Instantiate( Resources.Load("Man/Ai"+model, typeof(GameObject)));
 				ai.name="ai_man";
 				ai.transform.position=new Vector3(Random.Range(other.transform.position.x - 1, other.transform.position.x + 1),other.transform.position.y,Random.Range(other.transform.position.z - 1, other.transform.position.z + 1));
 				ai.transform.eulerAngles=new Vector3(0, Random.Range(0f, 360f), 0);

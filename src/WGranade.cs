@@ -23,10 +23,10 @@ public class WGranade : MonoBehaviour {
 
 	IEnumerator Action(){
 		yield return new WaitForSeconds (delay);
-		Explossion ();
+		Explosion ();
 	}
 
-	void Explossion(){
+	void Explosion(){
 		// A grenade goes off once, though the timer and a touch, or two touches, may both call it.
 		if (!enabled) return;
 
@@ -83,12 +83,12 @@ public class WGranade : MonoBehaviour {
 			}
 
 			GameObject[] taxi = GameObject.FindGameObjectsWithTag("tagcar");
-			foreach(GameObject bot in taxi){
-				float dist = Vector3.Distance(transform.position, bot.transform.position);
+			foreach(GameObject car in taxi){
+				float dist = Vector3.Distance(transform.position, car.transform.position);
 				
 				if(dist < radius){
 					int dmg = (int)((radius - dist) * energy);
-					bot.GetComponent<Ai_Car>().health -= dmg;
+					car.GetComponent<Ai_Car>().health -= dmg;
 				}
 			}
 
@@ -113,11 +113,11 @@ public class WGranade : MonoBehaviour {
 	void OnTriggerEnter(Collider coll){
 		if (byPlayer) {
 			if (coll.tag == "Bot") {
-				Explossion ();
+				Explosion ();
 			}
 		} else {
 			if (coll.tag == "Player") {
-				Explossion ();
+				Explosion ();
 			}
 		}
 

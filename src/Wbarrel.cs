@@ -28,7 +28,7 @@ public class Wbarrel : MonoBehaviour {
 		starthealth = health;
 	}
 
-	void Explossion(){
+	void Explosion(){
 		Instantiate(postEffect,transform.position,Quaternion.Euler(Vector3.zero));
 		Instantiate (explSnd,transform.position,Quaternion.Euler(Vector3.zero));
 
@@ -66,7 +66,7 @@ public class Wbarrel : MonoBehaviour {
 			fxfire.SetActive(true);
 		}
 		if (health <= 0) {
-			Explossion();
+			Explosion();
 		}
 	}
 }
