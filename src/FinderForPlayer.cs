@@ -67,14 +67,14 @@ public class FinderForPlayer : MonoBehaviour {
 		MissionGenerator ();
 		
 		// Both spawn arrays follow the same order and length as the tagged objects.
-		GameObject[] SGO = GameObject.FindGameObjectsWithTag("Spawn");
-		pspawns = new pSpawn[SGO.Length];
-		for (int i = 0; i < SGO.Length; i++) {
-			pspawns [i] = SGO [i].GetComponent<pSpawn> ();
+		GameObject[] spawnObjects = GameObject.FindGameObjectsWithTag("Spawn");
+		pspawns = new pSpawn[spawnObjects.Length];
+		for (int i = 0; i < spawnObjects.Length; i++) {
+			pspawns [i] = spawnObjects [i].GetComponent<pSpawn> ();
 		}
-		vspawns = new Vector3[SGO.Length];
-		for (int i = 0; i < SGO.Length; i++) {
-			vspawns [i] = SGO [i].transform.position;
+		vspawns = new Vector3[spawnObjects.Length];
+		for (int i = 0; i < spawnObjects.Length; i++) {
+			vspawns [i] = spawnObjects [i].transform.position;
 		}
 
 		// The saved CurrentCar index must lie within playerCars. Every other car is destroyed, so
@@ -147,20 +147,20 @@ public class FinderForPlayer : MonoBehaviour {
 		// Slot 0 is always set, so a win earns 1 to 3 stars. Slot 1 needs health above 80% of max,
 		// and slot 2 needs the mission timer within timerLimit. stars must have at most three
 		// entries.
-		int[] conitons = new int[3];
-		conitons[0]=1;
+		int[] conditions = new int[3];
+		conditions[0]=1;
 		int star = 1;
 
 		if (playerCars [curCar].GetComponent<pPlayer> ().health >0.8f* playerCars [curCar].GetComponent<pPlayer> ().maxHealth) {
-			conitons [1] = 1;
+			conditions [1] = 1;
 			star++;
 		}
 		if (timerMission.s <= timerLimit) {
-			conitons [2] = 1;
+			conditions [2] = 1;
 			star++;
 		}
 		for (int i = 0; i < stars.Length; i++) {
-			if (conitons [i] == 1) {
+			if (conditions [i] == 1) {
 				stars [i].sprite = activeStar;
 			} else {
 				stars [i].sprite = disableStar;

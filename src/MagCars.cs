@@ -64,7 +64,7 @@ public class MagCars : MonoBehaviour {
 	public float vx;
 	public float sp;
 	public float dx = 3;
-	float kkk;
+	float moneyTimer;
 	void Awake () {
 		
 		// Restores the saved car and weapon, defaulting to index 0 when no key exists.
@@ -107,14 +107,14 @@ public class MagCars : MonoBehaviour {
 		carsCosts = new float[mcars.Length];
 		carsCosts[0]=100;
 
-		float[] fctestarr = new float[mcars.Length];
-		fctestarr[0]=100;
-		float fctest;
-		// Rounding is kept out of fctestarr so the next step grows from the unrounded price.
+		float[] unroundedCosts = new float[mcars.Length];
+		unroundedCosts[0]=100;
+		float cost;
+		// Rounding is kept out of unroundedCosts so the next step grows from the unrounded cost.
 		for(int i=1;i<carsCosts.Length;i++){
-			fctest=(float) (fctestarr[i-1]*1.17f);
-			fctestarr[i]=fctest;
-			carsCosts[i]=(int) (fctest-fctest%50);
+			cost=unroundedCosts[i-1]*1.17f;
+			unroundedCosts[i]=cost;
+			carsCosts[i]=(int) (cost-cost%50);
 		}
 	}
 
@@ -414,9 +414,9 @@ public void PrevCar(){
 			
 		// Unscaled time keeps the balance refreshing about every 1.1 seconds while the game is
 		// paused.
-		kkk+=Time.unscaledDeltaTime;
-		if (kkk>1.1f){
-			kkk=0;
+		moneyTimer+=Time.unscaledDeltaTime;
+		if (moneyTimer>1.1f){
+			moneyTimer=0;
 			txtTextMoney.text= PlayerPrefs.GetInt("SCORES").ToString();
 		}
 		

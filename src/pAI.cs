@@ -116,12 +116,12 @@ public class pAI : MonoBehaviour
         pl.camExpEffect = 1;
         // Int Random.Range excludes the top: a reward of 10 gives 6 to 9.
         pl.scores += Random.Range(reward/2+1,reward);
-        GameObject gg = Instantiate(ragdoll, transform.position, Quaternion.identity) as GameObject;
-        gg.GetComponent<MaterialChanger>().ChangeMaterial(render.material);
+        GameObject corpse = Instantiate(ragdoll, transform.position, Quaternion.identity) as GameObject;
+        corpse.GetComponent<MaterialChanger>().ChangeMaterial(render.material);
 
         if (isBos)
         {
-            gg.transform.localScale *= 2;
+            corpse.transform.localScale *= 2;
         }
 
         FinderForPlayer.Instance.currentKills++;

@@ -57,7 +57,7 @@ public class pPlayer : MonoBehaviour {
 	void Awake () 
 	{
 		// FreezePositionY is applied once this 3 s countdown runs out in FixedUpdate.
-		timerToFreexeY = 3f;
+		timerToFreezeY = 3f;
 		tr = transform;
 		au = cam.GetComponent<AudioSource> ();
 		rb = GetComponent<Rigidbody> ();
@@ -199,12 +199,12 @@ public class pPlayer : MonoBehaviour {
 		else
 			trCam.position = new Vector3 (tr.position.x + 17, 25, tr.position.z - 10);
 	}
-	private float timerToFreexeY;
+	private float timerToFreezeY;
 	void PlayerControllFUpd() {
 
-		if (timerToFreexeY > 0) {
-			timerToFreexeY -= Time.deltaTime;
-			if(timerToFreexeY<=0)
+		if (timerToFreezeY > 0) {
+			timerToFreezeY -= Time.deltaTime;
+			if(timerToFreezeY<=0)
 			{
 				GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezePositionY;
 			}
