@@ -12,14 +12,14 @@ public class LevelContainer : MonoBehaviour {
 	public void StartC() {
 		// LS holds the highest unlocked level index; levels 0 to LS are shown unlocked, and the
 		// buy button for LS+1 is shown, so buttonbuy needs LS+2 entries.
-		int tmp = PlayerPrefs.GetInt("LS",0);
+		int lastOpenLevelIndex = PlayerPrefs.GetInt("LS",0);
 
-		for (int i=0;i<=tmp;i++){
+		for (int i=0;i<=lastOpenLevelIndex;i++){
 			textLevels[i].text = (i+1).ToString();
 			textLevels[i].transform.parent.GetComponent<SpriteRenderer>().sprite=spriteUnLock;
 			buttonbuy[i].SetActive(false);
 		}
-		buttonbuy[tmp+1].SetActive(true);
+		buttonbuy[lastOpenLevelIndex+1].SetActive(true);
 	}
 
 	/// <summary>

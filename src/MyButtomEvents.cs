@@ -10,8 +10,8 @@ public class MyButtomEvents : MonoBehaviour
     public GameObject Score;
 
     int scoreadd;
-    LevelContainer lC;
-    TrainSelect tr;
+    LevelContainer levelContainer;
+    TrainSelect trainSelect;
 
     public GameObject GUI1, GUI2;
 
@@ -21,17 +21,17 @@ public class MyButtomEvents : MonoBehaviour
         Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
         scoreadd = PlayerPrefs.GetInt("score", 0);
         Score.GetComponent<TextMesh>().text = scoreadd.ToString();
-        lC = FindObjectOfType<LevelContainer>();
-        tr = FindObjectOfType<TrainSelect>();
+        levelContainer = FindObjectOfType<LevelContainer>();
+        trainSelect = FindObjectOfType<TrainSelect>();
     }
 
     /// <summary>
     /// Buys the pending upgrade for slider i of the selected train; the price comes from
-    /// tr.cost[i], which TrainSelect fills as the slider moves.
+    /// trainSelect.cost[i], which TrainSelect fills as the slider moves.
     /// </summary>
     public void buyUP(int i)
     {
-        float a = tr.cost[i];
+        float a = trainSelect.cost[i];
         // cost is a float and score an int; the comparison promotes score, and the subtraction
         // below truncates the cost.
         if (PlayerPrefs.GetInt("score", 0) >= a)
@@ -39,11 +39,11 @@ public class MyButtomEvents : MonoBehaviour
             PlayerPrefs.SetInt("score", PlayerPrefs.GetInt("score", 0) - (int)a);
             // Saving the slider value raises the floor that ValueChangeCheck enforces, so the
             // slider can no longer drop below the bought level.
-            PlayerPrefs.SetFloat("Svalue" + Global.TrainSelect + "" + i, tr.sliders[i].value);
+            PlayerPrefs.SetFloat("Svalue" + Global.TrainSelect + "" + i, trainSelect.sliders[i].value);
             // Read back from PlayerPrefs so the display matches the stored value.
             scoreadd = PlayerPrefs.GetInt("score", 0);
             Score.GetComponent<TextMesh>().text = scoreadd.ToString();
-            tr.buybutton[i].SetActive(false);
+            trainSelect.buybutton[i].SetActive(false);
         }
     }
 
@@ -151,12 +151,12 @@ public class MyButtomEvents : MonoBehaviour
         // visible.
         if (nameIn == "BUYs1")
         {
-            float a = tr.cost[0];
+            float a = trainSelect.cost[0];
             if (PlayerPrefs.GetInt("score", 0) >= a)
             {
                 
                 PlayerPrefs.SetInt("score", PlayerPrefs.GetInt("score", 0) - (int)a);
-                PlayerPrefs.SetFloat("Svalue" + Global.TrainSelect + "0", tr.sliders[0].value);
+                PlayerPrefs.SetFloat("Svalue" + Global.TrainSelect + "0", trainSelect.sliders[0].value);
                 scoreadd = PlayerPrefs.GetInt("score", 0);
                 Score.GetComponent<TextMesh>().text = scoreadd.ToString();
             }
@@ -164,12 +164,12 @@ public class MyButtomEvents : MonoBehaviour
 
         if (nameIn == "BUYs2")
         {
-            float a = tr.cost[1];
+            float a = trainSelect.cost[1];
             if (PlayerPrefs.GetInt("score", 0) >= a)
             {
 
                 PlayerPrefs.SetInt("score", PlayerPrefs.GetInt("score", 0) - (int)a);
-                PlayerPrefs.SetFloat("Svalue" + Global.TrainSelect + "1", tr.sliders[1].value);
+                PlayerPrefs.SetFloat("Svalue" + Global.TrainSelect + "1", trainSelect.sliders[1].value);
                 scoreadd = PlayerPrefs.GetInt("score", 0);
                 Score.GetComponent<TextMesh>().text = scoreadd.ToString();
             }
@@ -177,12 +177,12 @@ public class MyButtomEvents : MonoBehaviour
 
         if (nameIn == "BUYs3")
         {
-            float a = tr.cost[2];
+            float a = trainSelect.cost[2];
             if (PlayerPrefs.GetInt("score", 0) >= a)
             {
 
                 PlayerPrefs.SetInt("score", PlayerPrefs.GetInt("score", 0) - (int)a);
-                PlayerPrefs.SetFloat("Svalue" + Global.TrainSelect + "2", tr.sliders[2].value);
+                PlayerPrefs.SetFloat("Svalue" + Global.TrainSelect + "2", trainSelect.sliders[2].value);
                 scoreadd = PlayerPrefs.GetInt("score", 0);
                 Score.GetComponent<TextMesh>().text = scoreadd.ToString();
             }
@@ -199,7 +199,7 @@ public class MyButtomEvents : MonoBehaviour
                 scoreadd = PlayerPrefs.GetInt("score", 0);
                 Score.GetComponent<TextMesh>().text = scoreadd.ToString();
                 // Makes LevelContainer reread the unlock state after "LS" changes.
-                lC.StartC();   
+                levelContainer.StartC();   
             }
         }
 
@@ -211,7 +211,7 @@ public class MyButtomEvents : MonoBehaviour
                 PlayerPrefs.SetInt("score", PlayerPrefs.GetInt("score", 0) - 3000);
                 scoreadd = PlayerPrefs.GetInt("score", 0);
                 Score.GetComponent<TextMesh>().text = scoreadd.ToString();
-                lC.StartC();
+                levelContainer.StartC();
             }
         }
         if (nameIn == "buy3")
@@ -222,7 +222,7 @@ public class MyButtomEvents : MonoBehaviour
                 PlayerPrefs.SetInt("score", PlayerPrefs.GetInt("score", 0) - 4000);
                 scoreadd = PlayerPrefs.GetInt("score", 0);
                 Score.GetComponent<TextMesh>().text = scoreadd.ToString();
-                lC.StartC();
+                levelContainer.StartC();
 
             }
 
@@ -235,7 +235,7 @@ public class MyButtomEvents : MonoBehaviour
                 PlayerPrefs.SetInt("score", PlayerPrefs.GetInt("score", 0) - 5000);
                 scoreadd = PlayerPrefs.GetInt("score", 0);
                 Score.GetComponent<TextMesh>().text = scoreadd.ToString();
-                lC.StartC();
+                levelContainer.StartC();
             }
         }
         if (nameIn == "buy5")
@@ -246,7 +246,7 @@ public class MyButtomEvents : MonoBehaviour
                 PlayerPrefs.SetInt("score", PlayerPrefs.GetInt("score", 0) - 6000);
                 scoreadd = PlayerPrefs.GetInt("score", 0);
                 Score.GetComponent<TextMesh>().text = scoreadd.ToString();
-                lC.StartC();
+                levelContainer.StartC();
             }
         }
         if (nameIn == "buy6")
@@ -256,7 +256,7 @@ public class MyButtomEvents : MonoBehaviour
                 PlayerPrefs.SetInt("LS", 6);
                 PlayerPrefs.SetInt("score", PlayerPrefs.GetInt("score", 0) - 7000);
                 scoreadd = PlayerPrefs.GetInt("score", 0);
-                lC.StartC();
+                levelContainer.StartC();
                 Score.GetComponent<TextMesh>().text = scoreadd.ToString();
             }
         }
@@ -267,7 +267,7 @@ public class MyButtomEvents : MonoBehaviour
                 PlayerPrefs.SetInt("LS", 7);
                 PlayerPrefs.SetInt("score", PlayerPrefs.GetInt("score", 0) - 8000);
                 scoreadd = PlayerPrefs.GetInt("score", 0);
-                lC.StartC();
+                levelContainer.StartC();
                 Score.GetComponent<TextMesh>().text = scoreadd.ToString();
             }
         }
@@ -278,7 +278,7 @@ public class MyButtomEvents : MonoBehaviour
                 PlayerPrefs.SetInt("LS", 8);
                 PlayerPrefs.SetInt("score", PlayerPrefs.GetInt("score", 0) - 8000);
                 scoreadd = PlayerPrefs.GetInt("score", 0);
-                lC.StartC();
+                levelContainer.StartC();
                 Score.GetComponent<TextMesh>().text = scoreadd.ToString();
             }
         }
@@ -289,7 +289,7 @@ public class MyButtomEvents : MonoBehaviour
                 PlayerPrefs.SetInt("LS", 9);
                 PlayerPrefs.SetInt("score", PlayerPrefs.GetInt("score", 0) - 8000);
                 scoreadd = PlayerPrefs.GetInt("score", 0);
-                lC.StartC();
+                levelContainer.StartC();
                 Score.GetComponent<TextMesh>().text = scoreadd.ToString();
             }
         }
@@ -300,7 +300,7 @@ public class MyButtomEvents : MonoBehaviour
                 PlayerPrefs.SetInt("LS", 10);
                 PlayerPrefs.SetInt("score", PlayerPrefs.GetInt("score", 0) - 8000);
                 scoreadd = PlayerPrefs.GetInt("score", 0);
-                lC.StartC();
+                levelContainer.StartC();
                 Score.GetComponent<TextMesh>().text = scoreadd.ToString();
             }
         }
@@ -316,8 +316,8 @@ public class MyButtomEvents : MonoBehaviour
         {
             Global.currentLVL = 2;
             Global.reverse = false;
-            // Level n loads only if lC.GetLockLevel(n - 1) returns true.
-            if (lC.GetLockLevel(1))
+            // Level n loads only if levelContainer.GetLockLevel(n - 1) returns true.
+            if (levelContainer.GetLockLevel(1))
             {
                 Application.LoadLevel("Game1");
             }
@@ -326,7 +326,7 @@ public class MyButtomEvents : MonoBehaviour
         {
             Global.currentLVL = 3;
             Global.reverse = false;
-            if (lC.GetLockLevel(2))
+            if (levelContainer.GetLockLevel(2))
             {
                 Application.LoadLevel("Game1");
             }
@@ -337,7 +337,7 @@ public class MyButtomEvents : MonoBehaviour
             Global.reverse = false;
             Debug.Log(Global.reverse);
 
-            if (lC.GetLockLevel(3))
+            if (levelContainer.GetLockLevel(3))
             {
                 Application.LoadLevel("Game1");
             }
@@ -348,7 +348,7 @@ public class MyButtomEvents : MonoBehaviour
             Global.reverse = false;
             Debug.Log(Global.reverse);
 
-            if (lC.GetLockLevel(4))
+            if (levelContainer.GetLockLevel(4))
             {
                 Application.LoadLevel("Game1");
             }
@@ -360,7 +360,7 @@ public class MyButtomEvents : MonoBehaviour
             Global.reverse = true;
             Debug.Log(Global.reverse);
 
-            if (lC.GetLockLevel(5))
+            if (levelContainer.GetLockLevel(5))
             {
                 Application.LoadLevel("Game1");
             }
@@ -371,7 +371,7 @@ public class MyButtomEvents : MonoBehaviour
             Global.reverse = true;
             Debug.Log(Global.reverse);
 
-            if (lC.GetLockLevel(6))
+            if (levelContainer.GetLockLevel(6))
             {
                 Application.LoadLevel("Game1");
             }
@@ -382,7 +382,7 @@ public class MyButtomEvents : MonoBehaviour
             Global.reverse = true;
             Debug.Log(Global.reverse);
 
-            if (lC.GetLockLevel(7))
+            if (levelContainer.GetLockLevel(7))
             {
                 Application.LoadLevel("Game1");
             }
@@ -393,7 +393,7 @@ public class MyButtomEvents : MonoBehaviour
             Global.reverse = true;
             Debug.Log(Global.reverse);
 
-           if (lC.GetLockLevel(8))
+           if (levelContainer.GetLockLevel(8))
            {
                Application.LoadLevel("Game1");
            }
@@ -404,7 +404,7 @@ public class MyButtomEvents : MonoBehaviour
             Global.reverse = true;
             Debug.Log(Global.reverse);
 
-            if (lC.GetLockLevel(9))
+            if (levelContainer.GetLockLevel(9))
             {
                 Application.LoadLevel("Game1");
             }
