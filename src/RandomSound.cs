@@ -13,8 +13,7 @@ public class RandomSound : MonoBehaviour {
 	/// Picks one clip at random and plays it once after a second.
 	/// </summary>
 	IEnumerator Play(){
-		int l = sounds.Length;
-		int r = Random.Range (0,l);
+		int r = Random.Range (0,sounds.Length);
 		snd.clip = sounds [r];
 		yield return new WaitForSeconds (1f);
 		snd.Play ();
