@@ -26,9 +26,10 @@ public class Move_player : MonoBehaviour
   private void Start()
   {
     this.joystart = new Vector2(this.joy1.position.x, this.joy1.position.y);
-    // viewstart is a copy of view's start pose, world rotation last, so the reset below aims at the
-    // rotation view had at start.
+    // viewstart is a copy of view's start pose on the truck, so the reset below turns back to where
+    // view faced on the truck at start, wherever the truck has turned since.
     this.viewstart = new GameObject("viewstart").transform;
+    this.viewstart.parent = this.transform.parent;
     this.viewstart.position = this.view.transform.position;
     this.viewstart.localRotation = this.view.transform.localRotation;
     this.viewstart.rotation = this.view.transform.rotation;

@@ -73,9 +73,10 @@ public class FireTruckTests : SceneKit
         level.cannon.joy1.position = rest + new Vector3(2000, 0, 0);
         Host.Run(1f);
         Assert.True(Vector3.Angle(Vector3.forward, level.cannon.transform.forward) > 20);
+        level.truck.transform.rotation = Quaternion.Euler(0, 90, 0);
         level.cannon.joy1.position = rest;
         Host.Run(3f);
-        Assert.True(Vector3.Angle(Vector3.forward, level.cannon.transform.forward) < 5);
+        Assert.True(Vector3.Angle(level.truck.transform.forward, level.cannon.transform.forward) < 5);
     }
 
     [Fact]
